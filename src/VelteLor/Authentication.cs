@@ -2,9 +2,7 @@ using System;
 using System.Linq;
 using System.Windows.Forms;
 using Garlatix.Landerex;
-using Garlatix.Landerex.LanderexDefines;
-using Garlatix.Landerex.Event;
-using Garlatix.Landerex.Exception;
+using static Garlatix.Landerex.LanderexDefines;
 using System.Threading;
 using System.Security.Cryptography;
 using VelteLor.Command;
@@ -104,7 +102,7 @@ namespace VelteLor
 
                 LanderexAuthResponse data = response.AuthResponse;
                 Console.WriteLine("Auth Recieved {0}", data.ResponseCode);
-                if (data.ResponseCode == ResponseCode.Success)
+                if (data.ResponseCode == ResponseErrorCode.Success)
                 {
                     _targetNode.Status = NodeStatus.AuthComplete;
                     _status = Process_Status.Complete;

@@ -44,7 +44,7 @@ namespace VelteLor
             for (int i = 0; i < RETRY_COUNT; i++)
             {
                 Console.WriteLine("mgr announce");
-                _wrapper.AnnounceCommand(socket, node.IPAddr.Address, given_time, LanderexDefines.CommandOption.NONE);
+                _wrapper.AnnounceCommand(socket, node.IPAddr.Address, given_time, LanderexDefines.CommandOption.None);
                 Thread.Sleep(POLLING_INTERVAL);
             }
         }

@@ -3,9 +3,7 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using Garlatix.Landerex;
-using Garlatix.Landerex.LanderexDefines;
-using Garlatix.Landerex.Event;
-using Garlatix.Landerex.Exception;
+using static Garlatix.Landerex.LanderexDefines;
 
 namespace VelteLor
 {
@@ -54,7 +52,7 @@ namespace VelteLor
                         return;
                     LanderexControlResponse data = response.ControlResponse;
                     Console.WriteLine("Default ResponseCode {0} TagsCnt {1}", data.ResponseCode, data.Size);
-                    if (data.ResponseCode == ResponseCode.Success)
+                    if (data.ResponseCode == ResponseErrorCode.Success)
                     {
                         Console.WriteLine("Default success");
                         _status = Process_Status.Complete;

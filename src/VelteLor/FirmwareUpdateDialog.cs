@@ -2,9 +2,7 @@ using System;
 using System.Windows.Forms;
 
 using Garlatix.Landerex;
-using Garlatix.Landerex.Exception;
-using Garlatix.Landerex.LanderexDefines;
-using Garlatix.Landerex.Event;
+using static Garlatix.Landerex.LanderexDefines;
 using VelteLor.Utilities;
 
 namespace VelteLor
@@ -108,7 +106,7 @@ namespace VelteLor
 
                     LanderexControlResponse data = response.ControlResponse;
                 
-                    if (data.ResponseCode == ResponseCode.Success)
+                    if (data.ResponseCode == ResponseErrorCode.Success)
                     {
                         _targetNode.Status = NodeStatus.Complete;
                         _status = Process_Status.Complete;

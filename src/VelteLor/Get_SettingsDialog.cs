@@ -4,9 +4,7 @@ using System.Linq;
 using System.Windows.Forms;
 
 using Garlatix.Landerex;
-using Garlatix.Landerex.LanderexDefines;
-using Garlatix.Landerex.Event;
-using Garlatix.Landerex.Exception;
+using static Garlatix.Landerex.LanderexDefines;
 using VelteLor.Utilities;
 
 namespace VelteLor

@@ -1,9 +1,7 @@
 using System;
 using System.Windows.Forms;
 using Garlatix.Landerex;
-using Garlatix.Landerex.LanderexDefines;
-using Garlatix.Landerex.Event;
-using Garlatix.Landerex.Exception;
+using static Garlatix.Landerex.LanderexDefines;
 
 
 namespace VelteLor

@@ -10,7 +10,7 @@ namespace Garlatix.Landerex
         /// </summary>
         /// <param name="confId">Configure ID</param>
         public LanderexEthContextData(LanderexConfId confId)
-            : base(confId, LanderexDefines.ConfigType.Eth)
+            : base(confId, LanderexDefines.ConfigType.EtherAddress)
         {
         }
     }

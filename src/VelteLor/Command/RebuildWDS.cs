@@ -56,7 +56,7 @@ namespace VelteLor.Command
 			
 			LanderexControlResponse res = data.ControlResponse;
 			Console.WriteLine("WDS ResponseCode {0} TagsCnt {1}", res.ResponseCode, res.Size);
-			if (res.ResponseCode == LanderexDefines.ResponseCode.Success)
+			if (res.ResponseCode == LanderexDefines.ResponseErrorCode.Success)
 			{
 				Console.WriteLine("WDS success");
 				_status = Process_Status.Complete;

@@ -109,7 +109,7 @@ namespace VelteLor.Command
 
 			LanderexSetResponse res = data.SetResponse;
 			Console.WriteLine("ResponseCode {0} Tags Cnt {1}", res.ResponseCode, res.Size);
-			if (res.ResponseCode == LanderexDefines.ResponseCode.Success)
+			if (res.ResponseCode == LanderexDefines.ResponseErrorCode.Success)
 			{
 				Console.WriteLine("Set complete");
 				_targetNode.Status = NodeStatus.Complete;

@@ -8,7 +8,6 @@ using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using static Garlatix.Landerex.LanderexDefines;
-using static Garlatix.Landerex.LanderexResponse;
 
 namespace VelteLor.Dialogs
 {

@@ -124,7 +124,7 @@ namespace VelteLor.Dialogs
                 this.Numeric_UpdateInterval.Value = (decimal)_configStatus.GroupKeyUpdateInterval;
             }
 
-            this.Combo_NetworkAuth.SelectedIndex = (_configStatus.NetworkAuth == NetworkAuth.Disable) ? 0 : 1;
+            this.Combo_NetworkAuth.SelectedIndex = (_configStatus.NetworkAuth == NetworkAuth.OPEN) ? 0 : 1;
 
             // WDS
             this.Combo_GroupID.SelectedIndex = (Int32)Combo_GroupID.FindString(_configStatus.WDSGroupID, 0);
@@ -512,7 +512,7 @@ namespace VelteLor.Dialogs
                 mode == Wireless_Mode._11A)
             {
                 Combo_ChannelBand.Enabled = false;
-                Combo_ChannelBand.SelectedIndex = (Int32)ChannelBand.Channel20MHzOnly;
+                Combo_ChannelBand.SelectedIndex = (Int32)ChannelBand._20MHz;
                 return;
             }
             Combo_ChannelBand.Enabled = true;
@@ -539,7 +539,7 @@ namespace VelteLor.Dialogs
                 // With 20/40 MHz, 11NA offers only the channels returned by
                 // Get_NA40Mhz_ChannelList.
                 case Wireless_Mode._11NA:
-                    if (this.Combo_ChannelBand.SelectedIndex == (Int32)ChannelBand.Channel20And40MHz)
+                    if (this.Combo_ChannelBand.SelectedIndex == (Int32)ChannelBand._40MHz)
                     {
                         choices = Config_Utilities.Get_NA40Mhz_ChannelList(_configRange.ChannelList_5);
                     }
@@ -568,7 +568,7 @@ namespace VelteLor.Dialogs
             // 20 MHz always forces Lower. Legacy modes leave the value as it is.
             Combo_ExChannel.Enabled = false;
 
-            if (Combo_ChannelBand.SelectedIndex == (Int32)ChannelBand.Channel20MHzOnly)
+            if (Combo_ChannelBand.SelectedIndex == (Int32)ChannelBand._20MHz)
             {
                 Combo_ExChannel.SelectedIndex = (Int32)ExChannel.Lower;
                 return;
@@ -810,7 +810,7 @@ namespace VelteLor.Dialogs
             // Disable accepts any key, including an empty one. Otherwise at least 8 characters are
             // required. Over 63 characters, a key fails only if it holds a non-hex character: 64
             // hex digits pass, 64 characters containing "z" fail, and "abcdefgh" passes.
-            if (auth == NetworkAuth.Disable)
+            if (auth == NetworkAuth.OPEN)
             {
                 return true;
             }
@@ -853,9 +853,9 @@ namespace VelteLor.Dialogs
         {
             switch (Combo_ChannelBand.SelectedIndex)
             {
-                case 0: return (Int32)ChannelBand.Channel20MHzOnly;
-                case 1: return (Int32)ChannelBand.Channel20And40MHz;
-                default: return (Int32)ChannelBand.Channel20MHzOnly;
+                case 0: return (Int32)ChannelBand._20MHz;
+                case 1: return (Int32)ChannelBand._40MHz;
+                default: return (Int32)ChannelBand._20MHz;
             }
         }
         private Int32 Get_ExChannel()
@@ -881,10 +881,10 @@ namespace VelteLor.Dialogs
         {
             switch (Combo_NetworkAuth.SelectedIndex)
             {
-                case 0: return (Int32)NetworkAuth.Disable;
+                case 0: return (Int32)NetworkAuth.OPEN;
                 case 1: return (Int32)NetworkAuth.WPA2_PSK;
             }
-            return (Int32)NetworkAuth.Disable;
+            return (Int32)NetworkAuth.OPEN;
         }
         private Int32 Get_Encryption()
         {
@@ -1121,7 +1121,7 @@ namespace VelteLor.Dialogs
             NetworkAuth networkAuth = (NetworkAuth)Get_NetworkAuth();
             returns.Add(Set_Settings.Get_ConfData_NetworkAuth((Int32)networkAuth));
             // Encryption, key and interval are sent only when authentication is enabled.
-            if (networkAuth != NetworkAuth.Disable)
+            if (networkAuth != NetworkAuth.OPEN)
             {
                 returns.Add(Set_Settings.Get_ConfData_Encryption(Get_Encryption()));
                 returns.Add(Set_Settings.Get_ConfData_EncryptionKey(this.Text_EncryptionKey.Text));

@@ -4,7 +4,7 @@ using System.Linq;
 using System.Windows.Forms;
 
 using Garlatix.Landerex;
-using Garlatix.Landerex.LanderexDefines;
+using static Garlatix.Landerex.LanderexDefines;
 
 using VelteLor.Command;
 using VelteLor.Dialogs.DialogItems;
@@ -823,7 +823,7 @@ namespace VelteLor.Dialogs
         /// </summary>
         private bool Get_Stealth()
         {
-            // Index 0 means stealth on, matching how Set_ConfigValue maps StealthMode.On.
+            // Index 0 means stealth on, matching how Set_ConfigValue maps StealthMode.ENABLE.
             switch (Combo_Stealth.SelectedIndex)
             {
                 case 0: return true;
@@ -1018,7 +1018,7 @@ namespace VelteLor.Dialogs
             SetValue_DFSChannel56();
             Combo_ExChannel.SelectedIndex = _configStatus.ExChannel == ExChannel.Upper ? 1 : 0;
 
-            Combo_Stealth.SelectedIndex = _configStatus.StealthMode == StealthMode.On ? 0 : 1;
+            Combo_Stealth.SelectedIndex = _configStatus.StealthMode == StealthMode.ENABLE ? 0 : 1;
             Text_SSID.Text = _configStatus.SSID;
             Combo_EncryptionMethod.SelectedIndex = 0; // TKIP : Fix
             Text_EncryptionKey.Text = _configStatus.EncryptionKey;
@@ -1026,7 +1026,7 @@ namespace VelteLor.Dialogs
             // This is set last, after the key text, so its handler checks the stored key and sets
             // the encryption controls' enabled state from the final values. Any authentication
             // other than OpenSystem is shown as index 1, which Get_NetworkAuth writes back as 3.
-            Combo_NetworkAuth.SelectedIndex = _configStatus.NetworkAuth == NetworkAuth.OpenSystem ? 0 : 1;
+            Combo_NetworkAuth.SelectedIndex = _configStatus.NetworkAuth == NetworkAuth.OPEN ? 0 : 1;
 
             // WDS Page
             Combo_GroupID.SelectedIndex = Combo_GroupID.FindString(_configStatus.WDSGroupID, 0);

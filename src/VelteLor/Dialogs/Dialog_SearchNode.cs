@@ -8,7 +8,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Forms;
 using Garlatix.Landerex;
-using Garlatix.Landerex.LanderexDefines;
+using static Garlatix.Landerex.LanderexDefines;
 using VelteLor.Properties;
 using VelteLor.Settings;
 using VelteLor.Utilities;
@@ -233,11 +233,11 @@ namespace VelteLor.Dialogs
 
 	switch( command )
 	{
-		case Command.Announce:
+		case LanderexDefines.Command.Announce:
 			// Announceでは情報取得できない？
 			break;
 
-		case Command.Get:
+		case LanderexDefines.Command.Get:
 			var getResponse = response.GetResponse;
 			nodeInfo = new NodeInfo();
 

@@ -7,6 +7,21 @@ using System.Windows.Forms;
 namespace VelteLor.MainFormItem
 {
     /// <summary>
+    /// The list view's column indexes, in the order the columns are added.
+    /// </summary>
+    public enum CW_No
+    {
+        CW_No = 0,
+        CW_HostName,
+        CW_MACAddr,
+        CW_IPAddr,
+        CW_Version,
+        CW_Mode,
+        CW_HopCount,
+        CW_DIPSW,
+    }
+
+    /// <summary>
     /// A virtual list: the rows live in ItemList and are copied into the control on demand, and
     /// VirtualListSize has to match ItemList.Count.
     /// </summary>
@@ -496,13 +511,13 @@ namespace VelteLor.MainFormItem
             {
                 // The sort arrows are set on the native header, because ListView in this framework
                 // version has no API for them.
-                IntPtr headerHandle = Win32ApiHelper.SendMessage(this.Handle, (int)Win32ApiHelper.ListViewMessages.LVM_GETHEADER, 0, 0);
+                IntPtr headerHandle = Win32ApiHelper.SendMessage(this.Handle, (int)Win32ApiHelper.ListViewMessage.GetHeader, 0, 0);
 
                 for (int i = 0; i < this.Columns.Count; i++)
                 {
                     Win32ApiHelper.HeaderItem headerItem = new Win32ApiHelper.HeaderItem();
                     headerItem.Mask = Win32ApiHelper.HeaderItemMask.Format;
-                    Win32ApiHelper.SendMessage(headerHandle, (int)Win32ApiHelper.HeaderMessages.HDM_GETITEM, i, ref headerItem);
+                    Win32ApiHelper.SendMessage(headerHandle, (int)Win32ApiHelper.HeaderMessage.GetItem, i, ref headerItem);
 
                     //Clear any sort marker that currently exists in header
                     headerItem.Format &= ~(Win32ApiHelper.ListViewColumnFormat.SortDown | Win32ApiHelper.ListViewColumnFormat.SortUp);
@@ -518,7 +533,7 @@ namespace VelteLor.MainFormItem
                             headerItem.Format |= Win32ApiHelper.ListViewColumnFormat.SortDown;
                         }
                     }
-                    Win32ApiHelper.SendMessage(headerHandle, (int)Win32ApiHelper.HeaderMessages.HDM_SETITEM, i, ref headerItem);
+                    Win32ApiHelper.SendMessage(headerHandle, (int)Win32ApiHelper.HeaderMessage.SetItem, i, ref headerItem);
                 }
             }
         }
