@@ -324,9 +324,25 @@ static void free_job(Job *j)
     free(j);
 }
 
-/* One worker thread posts the queued messages in due order. It is attached to Mono only while
-   it posts (a thread left attached while it waits here can stall the garbage collector).
-   Posted jobs keep their memory for 60 s, long after the program copied the reply out. */
+typedef struct { void *hwnd; int msg; uintptr_t wparam; void *lparam; } Post;
+
+/* Posts one message. A short-lived thread does it: a thread that stays attached to Mono while it
+   waits in native code can stall Mono's (hybrid) thread suspension, so the worker never attaches. */
+static void *poster(void *arg)
+{
+    Post *p = arg;
+    MonoThread *t = mono_thread_attach(mono_get_root_domain());
+    MonoMethod *m = post_method();
+    void *args[4] = { &p->hwnd, &p->msg, &p->wparam, &p->lparam };
+    MonoObject *exc = NULL;
+    if (m) mono_runtime_invoke(m, NULL, args, &exc);
+    if (exc) fprintf(stderr, "libLanderex (stand-in): PostMessage raised an exception\n");
+    mono_thread_detach(t);
+    return NULL;
+}
+
+/* One worker thread hands the queued messages to poster threads, one after another, in due
+   order. Posted jobs keep their memory for 60 s, long after the program copied the reply out. */
 static void *worker(void *arg)
 {
     (void)arg;
@@ -344,23 +360,15 @@ static void *worker(void *arg)
         }
         Job *j = queue; queue = j->next;
         Sock *s = find_sock(j->handle);
-        void *hwnd = s ? s->hwnd : NULL;
-        int msg = s ? (int)(j->event ? s->notifyId : s->msgId) : 0;
+        Post p = { s ? s->hwnd : NULL, s ? (int)(j->event ? s->notifyId : s->msgId) : 0, j->wparam, j->lparam };
         j->next = done; done = j; j->due = now_plus(60000);
         for (Job **p = &done->next; *p;) {                 /* drop memory of old posts */
             if (before((*p)->due, now_plus(0))) { Job *o = *p; *p = o->next; free_job(o); }
             else p = &(*p)->next;
         }
         pthread_mutex_unlock(&lock);
-        if (hwnd) {                                   /* closed socket or no window: drop */
-            MonoThread *t = mono_thread_attach(mono_get_root_domain());
-            MonoMethod *m = post_method();
-            void *args[4] = { &hwnd, &msg, &j->wparam, &j->lparam };
-            MonoObject *exc = NULL;
-            if (m) mono_runtime_invoke(m, NULL, args, &exc);
-            if (exc) fprintf(stderr, "libLanderex (stand-in): PostMessage raised an exception\n");
-            mono_thread_detach(t);
-        }
+        pthread_t t;                                  /* closed socket or no window: drop */
+        if (p.hwnd && pthread_create(&t, NULL, poster, &p) == 0) pthread_join(t, NULL);
         pthread_mutex_lock(&lock);
     }
     return NULL;
