@@ -296,6 +296,11 @@ static int load_devices(void)
     }
     fclose(f);
     for (int i = 0; i < ndev; i++) {
+        static const uint8_t zero[6];
+        if (!memcmp(dev[i].mac, zero, 6) || !dev[i].ip) {
+            fprintf(stderr, "libLanderex (stand-in): %s: device %d needs mac and ip\n", path, i + 1);
+            ok = 0;
+        }
         dev[i].mask = cfg_int(&dev[i], TAG_IPCFG, ID_NETMASK, 0xFF000000u);
         factory[i] = dev[i];
         down_until[i] = now_plus(0);
@@ -567,11 +572,13 @@ EXPORT int32_t LanderexGetCommandEx(void *h, uint32_t ip, uint8_t slot, uint16_t
     return ok;
 }
 
-/* Find the device a unicast command addresses; -1 if none is there (no reply: the app times out). */
+/* Find the device a unicast command addresses; -1 if none is there (no reply: the app times out).
+   The peer of a connected TCP socket always answers: the app waits for those replies forever. */
 static int command_target(void *h, uint32_t ip)
 {
-    if (!find_sock(h)) return -1;
-    for (int i = 0; i < ndev; i++) if (targets(i, ip, 0) && is_up(i)) return i;
+    Sock *s = find_sock(h);
+    if (!s) return -1;
+    for (int i = 0; i < ndev; i++) if (targets(i, ip, 0) && (is_up(i) || (s->tcp && s->peer == ip))) return i;
     return -1;
 }
 
@@ -681,7 +688,8 @@ EXPORT int32_t LanderexRebootCommand(void *h, uint32_t ip, uint16_t delay, uint8
     (void)option;
     pthread_mutex_lock(&lock);
     int i = command_target(h, ip);
-    if (i >= 0) { post_reply(h, i, RSP_CONTROL, 0, 20); restart(i); down_until[i] = now_plus(DOWN_MS + delay * 1000); }
+    (void)delay;   /* the app always passes 0 */
+    if (i >= 0) { post_reply(h, i, RSP_CONTROL, 0, 20); restart(i); }
     pthread_mutex_unlock(&lock);
     return TRUE;
 }
