@@ -431,7 +431,7 @@ static void post_event(void *h, int i, uint32_t ip, int code, int cmd, float val
 #define BLOB_MAGIC 0x4C445853u   /* "LDXS": a tag blob made by this stand-in */
 
 /* Blob = magic, then: SysInfo/DIP/ConnStatus: the ready structure image;
-   config (0xC00): u32 N, N x {u32 id, u16 len, data}; context (0xA00): u32 N, N x {Item header, data}. */
+   config (0xC00) or context (0xA00): u32 N, then N x {Item header up to its data, len bytes of data}. */
 static void *tag_blob(Job *j, Device *d, uint32_t tagsData, uint32_t *size)
 {
     uint32_t id24 = tagsData >> 8, n = 0;
@@ -789,10 +789,18 @@ EXPORT int32_t LanderexAnalyzeGetResponse(const TagsData *resp, void *out)
     int ctx = (id24 & 0xE00) == 0xA00;
     if (!ctx && (id24 & 0xE00) != 0xC00) return FALSE;
     memcpy(&n, b + 4, 4);
+    const uint8_t *p = b + 8, *end = b + resp->dwTagsDataSize;
+    for (uint32_t k = 0; k < n; k++) {                  /* check the blob before using it */
+        Item it;
+        if (p + offsetof(Item, data) > end) return FALSE;
+        memcpy(&it, p, offsetof(Item, data));
+        p += offsetof(Item, data) + it.len;
+        if (it.len > ITEMLEN || p > end) return FALSE;
+    }
     CommonList *l = out; memset(l, 0, sizeof *l);
     l->tag = resp->dwTagsData; l->count = n;
     l->list = n ? calloc(n, ctx ? sizeof(ContextData) : sizeof(ConfigData)) : NULL;
-    const uint8_t *p = b + 8;
+    p = b + 8;
     for (uint32_t k = 0; k < n; k++) {
         Item it; memcpy(&it, p, offsetof(Item, data)); p += offsetof(Item, data);
         void *data = it.len ? malloc(it.len) : NULL;
