@@ -155,7 +155,6 @@ namespace VelteLor.Dialogs
 		private void Create_ListViewItem()
 		{
 			this._itemList.Clear();
-			this.NodeList.Items.Clear();
 
 			foreach (var node in _nodeInfoList)
 			{

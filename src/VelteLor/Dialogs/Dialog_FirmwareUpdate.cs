@@ -222,7 +222,6 @@ namespace VelteLor.Dialogs
 		private void Create_ListViewItem()
 		{
 			_itemList.Clear();
-			NodeList.Items.Clear();
 
 			foreach (NodeInfo node in _nodeInfoList)
 			{

@@ -99,9 +99,6 @@ namespace VelteLor.Dialogs
         {
             //すでにあるアイテムを破棄
             this._itemList.Clear();
-            // Clears the control's items as well as the backing list so no rows from an earlier
-            // build remain.
-            this.NodeList.Items.Clear();
 
             //* アイテム作成 */
             ListViewItem item;

@@ -169,7 +169,6 @@ namespace VelteLor.Dialogs
 		{
 			//すでにあるアイテムを破棄
 			this._itemList.Clear();
-            this.NodeList.Items.Clear();
 
 			//* アイテム作成 */
 			ListViewItem item;

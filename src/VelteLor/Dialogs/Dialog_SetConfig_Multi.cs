@@ -88,7 +88,6 @@ namespace VelteLor.Dialogs {
 		//リストビューの項目作成
 		private void Create_ListViewItem() {
 			_itemList.Clear();
-			NodeList.Items.Clear();
 
 			foreach(NodeInfo node in _nodeInfoList) {
 				ListViewItem item = new ListViewItem();

@@ -1,0 +1,161 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Microsoft.Win32;
+using VelteLor.Settings;
+using Xunit;
+
+namespace VelteLor.Tests
+{
+    [CollectionDefinition("program")]
+    public class ProgramCollection : ICollectionFixture<ProgramFixture> { }
+
+    /// <summary>
+    /// Runs the program's main window on a UI thread of its own, as Program.Main does, against the
+    /// stand-in's access points, and drives it through its own menus and buttons. The stored
+    /// settings are put back as they were at the end.
+    /// </summary>
+    public sealed class ProgramFixture : IDisposable
+    {
+        public const string Password = "password";
+        private const string Key = @"SOFTWARE\GARLATIX\AP-415AN Setup Tool";
+        private readonly byte[] _machineSettings, _userSettings;
+        private readonly Thread _ui;
+
+        public MainForm Main { get; private set; }
+
+        public ProgramFixture()
+        {
+            _machineSettings = ReadKey(Registry.LocalMachine);
+            _userSettings = ReadKey(Registry.CurrentUser);
+            Registry.CurrentUser.DeleteSubKeyTree(Key, false);
+            Registry.LocalMachine.DeleteSubKeyTree(Key, false);
+            // A one-second search, the stand-in's root password as the default password, and no
+            // reload question unless a test asks for it.
+            WriteSettings(s => { s.Timeout = 1; s.UseDefaultPassword = true; s.DefaultPassword = Password; s.ReloadConfirm = false; s.AutoReload = false; });
+
+            var shown = new ManualResetEventSlim();
+            _ui = new Thread(() =>
+            {
+                Main = new MainForm();
+                Main.Shown += (s, e) => shown.Set();
+                Application.Run(Main);
+            });
+            _ui.SetApartmentState(ApartmentState.STA);
+            _ui.IsBackground = true;
+            _ui.Start();
+            if (!shown.Wait(30000)) throw new TimeoutException("the main window did not open");
+        }
+
+        public void Dispose()
+        {
+            if (Main != null && !Main.IsDisposed) Main.BeginInvoke((Action)(() => Main.Close()));
+            _ui.Join(10000);
+            RestoreKey(Registry.LocalMachine, _machineSettings);
+            RestoreKey(Registry.CurrentUser, _userSettings);
+        }
+
+        private static byte[] ReadKey(RegistryKey root)
+        {
+            using (var key = root.OpenSubKey(Key)) return key?.GetValue("Settings") as byte[];
+        }
+
+        private static void RestoreKey(RegistryKey root, byte[] value)
+        {
+            root.DeleteSubKeyTree(Key, false);
+            if (value != null) using (var key = root.CreateSubKey(Key)) key.SetValue("Settings", value);
+        }
+
+        /// <summary>Changes the stored options and has the main window read them again.</summary>
+        public void WriteSettings(Action<AppSettings> change)
+        {
+            AppSettings settings = RegistryManager.Load_AppSettings() ?? new AppSettings();
+            change(settings);
+            RegistryManager.Write_AppSettings(settings);
+            if (Main != null) Do(() => Invoke(Main, "Reload_Settings"));
+        }
+
+        public T Call<T>(Func<T> f) => (T)Main.Invoke(f);
+        public void Do(Action a) => Main.Invoke(a);
+
+        public static object Get(object owner, string field)
+        {
+            for (Type t = owner.GetType(); t != null; t = t.BaseType)
+            {
+                FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+                if (f != null) return f.GetValue(owner);
+            }
+            throw new MissingFieldException(owner.GetType().Name, field);
+        }
+
+        public static object Invoke(object owner, string method, params object[] args)
+        {
+            return owner.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(owner, args);
+        }
+
+        /// <summary>Clicks a button or menu item without waiting, since it may open a modal dialog.</summary>
+        public void Click(object owner, string name)
+        {
+            object item = Get(owner, name);
+            Main.BeginInvoke((Action)(() =>
+            {
+                if (item is ToolStripItem menu) menu.PerformClick();
+                else ((Button)item).PerformClick();
+            }));
+        }
+
+        public bool Enabled(object owner, string name) => Call(() =>
+        {
+            object item = Get(owner, name);
+            return item is ToolStripItem menu ? menu.Enabled : ((Control)item).Enabled;
+        });
+
+        public T WaitFor<T>(Func<T> probe, int seconds = 60) where T : class
+        {
+            DateTime end = DateTime.Now.AddSeconds(seconds);
+            while (DateTime.Now < end)
+            {
+                T value = Call(probe);
+                if (value != null) return value;
+                Thread.Sleep(100);
+            }
+            throw new TimeoutException("waited " + seconds + " s");
+        }
+
+        public void WaitUntil(Func<bool> condition, int seconds = 60) => WaitFor(() => condition() ? "" : null, seconds);
+
+        public TForm WaitForm<TForm>(int seconds = 60) where TForm : Form =>
+            WaitFor(() => Application.OpenForms.OfType<TForm>().FirstOrDefault(f => f.Visible), seconds);
+
+        public void WaitClosed(Form form, int seconds = 60) => WaitUntil(() => form.IsDisposed || !form.Visible, seconds);
+
+        public List<NodeInfo> Nodes => (List<NodeInfo>)Get(Main, "_nodeInfoList");
+
+        public NodeInfo Node(string hostName) => Call(() => Nodes.First(n => n.HostName == hostName));
+
+        /// <summary>File &gt; Reload: the search dialog runs and closes by itself.</summary>
+        public void Reload()
+        {
+            Click(Main, "Submenu_Reload");
+            Form search = WaitForm<Dialogs.Dialog_SearchNode>();
+            WaitClosed(search);
+        }
+
+        /// <summary>Shows the list view and selects the rows of the given host names.</summary>
+        public void Select(params string[] hostNames)
+        {
+            Do(() =>
+            {
+                Invoke(Main, "Switch_ListView", null, null);
+                var view = (MainFormItem.NodeListView)Get(Main, "_nodeListView");
+                for (int i = 0; i < Nodes.Count; i++)
+                {
+                    if (hostNames.Contains(Nodes[i].HostName)) view.Items[i].Selected = true;
+                }
+            });
+        }
+    }
+}
