@@ -168,5 +168,62 @@ namespace VelteLor.Tests
             Assert.Equal(Text(orphan3), tree[6].Nodes[0].Nodes[0].Nodes.Cast<TreeNode>().Single().Text);
             Assert.Equal("", tree[6].Nodes[0].Nodes[0].Text);
         }
+
+        static void Reply(LanderexSocket socket, byte last, string product, string host, byte dip, string group, byte dipBits = 4)
+        {
+            var sys = new LanderexTagsId((uint)LanderexTag.SysInfoMac, 0);
+            var dsw = new LanderexTagsId((uint)LanderexTag.IfDipswBst, 0);
+            var mrt = new LanderexTagsId((uint)LanderexTag.MrtConnectStatus, 0);
+            var tags = new List<LanderexGetData>
+            {
+                new LanderexGetData(sys, 0, 0, new LanderexTagSysInfoMac(sys, new byte[0], null, product, 0x01020304u, "-b", "", host, "JP")),
+                new LanderexGetData(dsw, 0, 0, new LanderexTagIfDipswBst(dsw, new byte[0], dipBits, new[] { dip })),
+            };
+            if (group != null)
+            {
+                tags.Add(new LanderexGetData(mrt, 0, 0, new LanderexTagMrtConnectStatus(mrt, new byte[0], 1, new byte[] { 2, 0, 0, 0, 0, 9 }, group)));
+            }
+            var response = new LanderexResponseData(socket, 0x7F000000u + last, new byte[] { 2, 0, 0, 0, 0, last }, 0, 0, 0,
+                (byte)LanderexDefines.Command.GetResponse, new byte[2], new LanderexGetResponse(tags));
+            socket.OnReceived(socket, new LanderexReceiveEventArgs(response));
+        }
+
+        [Fact]
+        public void Reply_IsDecodedIntoNodeInfo_OnlyForThisModelWithAWdsGroup()
+        {
+            var socket = new LanderexSocket(IntPtr.Zero);
+            var dialog = new Dialog_SearchNode(null, socket, new List<NodeInfo>(), new TreeView().Nodes, new AppSettings { UseBroadcast = false });
+            var answered = Get<List<NodeInfo>>(dialog, "_tmpNodeInfoList");
+
+            Reply(socket, 2, "AP-415AN", "ap-root", 5, "Z");
+            var node = answered.Single();
+            Assert.Equal("02:00:00:00:00:02", node.MACAddr.ToString());
+            Assert.Equal("127.0.0.2", node.IPAddr.ToString());
+            Assert.Equal("ap-root", node.HostName);
+            Assert.Equal("JP", node.CountryCode);
+            Assert.Equal("1.2.3.4-b", node.Version);
+            Assert.Equal(DeviceMode.AP, node.Mode);
+            Assert.Equal("0 1 0 1", node.DipSW);
+            Assert.Equal(1, node.HopCount);
+            Assert.Equal("02:00:00:00:00:09", node.ParentMACAddr.ToString());
+            Assert.Equal("Z", node.WDSGroup);
+
+            // A newer answer from the same MAC replaces the older one.
+            Reply(socket, 2, "AP-415AN", "renamed", 4, "Z");
+            Assert.Equal("renamed", answered.Single().HostName);
+            Assert.Equal(DeviceMode.Bridge, answered.Single().Mode);
+
+            // Another model, or no WDS group, is not listed.
+            Reply(socket, 3, "AP-999XX", "other", 1, "Z");
+            Reply(socket, 4, "AP-415AN", "nogroup", 1, null);
+            Reply(socket, 5, "AP-415AN", "emptygroup", 1, "");
+            Assert.Single(answered);
+
+            // A DIP value above 15 does not fit four switches.
+            Reply(socket, 6, "AP-415AN", "wide", 16, "Z", dipBits: 8);
+            Assert.Equal("-", answered.Single(n => n.HostName == "wide").DipSW);
+
+            dialog.Close();
+        }
     }
 }
