@@ -78,6 +78,20 @@ namespace VelteLor.Tests
             if (Main != null) Do(() => Invoke(Main, "Reload_Settings"));
         }
 
+        /// <summary>
+        /// Puts the simulated access points back in their initial state: the stand-in reads its
+        /// device file again whenever the library is initialised.
+        /// </summary>
+        public void ResetDevices()
+        {
+            IntPtr hostId = System.Runtime.InteropServices.Marshal.AllocHGlobal(6);
+            System.Runtime.InteropServices.Marshal.Copy(new byte[6], 0, hostId, 6);
+            typeof(Garlatix.Landerex.LanderexWrapper)
+                .GetMethod("LanderexInitialize", BindingFlags.Static | BindingFlags.NonPublic)
+                .Invoke(null, new object[] { hostId, IntPtr.Zero, 32808u, 32809u });
+            System.Runtime.InteropServices.Marshal.FreeHGlobal(hostId);
+        }
+
         public T Call<T>(Func<T> f) => (T)Main.Invoke(f);
         public void Do(Action a) => Main.Invoke(a);
 
