@@ -5,20 +5,6 @@ using System.Net;
 namespace Garlatix.Landerex
 {
     /// <summary>
-    /// 受信通知用ハンドラ
-    /// </summary>
-    /// <param name="sender"></param>
-    /// <param name="args"></param>
-    public delegate void LanderexReceiveEventHandler(object sender, LanderexReceiveEventArgs args);
-
-    /// <summary>
-    /// ライブラリイベント通知用ハンドラ
-    /// </summary>
-    /// <param name="sender"></param>
-    /// <param name="args"></param>
-    public delegate void LanderexLibraryEventHandler(object sender, LanderexLibraryEventArgs args);
-
-    /// <summary>
     /// SXSMPプロトコル用ソケット
     /// </summary>
     public class LanderexSocket
