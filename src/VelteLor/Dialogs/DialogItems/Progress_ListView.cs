@@ -38,7 +38,8 @@ namespace VelteLor.Dialogs.DialogItems
             int progressValue = 0;
 
             if ((e.SubItem.Tag == null) ||
-                !int.TryParse(e.SubItem.Tag.ToString(), out progressValue))
+                !int.TryParse(e.SubItem.Tag.ToString(), out progressValue) ||
+                !ProgressBarRenderer.IsSupported)
             {
                 base.OnDrawSubItem(e);
                 return;
