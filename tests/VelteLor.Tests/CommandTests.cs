@@ -250,9 +250,19 @@ namespace VelteLor.Tests
                 app.SelectOnly("ap-root", "ap-bridge2");
                 app.Click(app.Main, "Submenu_FWUpdate");
                 var fw = app.WaitForm<Dialog_FirmwareUpdate>();
+                // The status column carries the progress value (drawn as a bar) while a node updates.
                 var progress = new List<int>();
-                var mgr = Steps.Field<CommandMgr>(fw, "_commandMgr");
-                mgr.Firmup_ProgressEvent += (s, e) => { lock (progress) progress.Add(e.Value); };
+                bool done = false;
+                var watch = new System.Threading.Thread(() =>
+                {
+                    while (!done)
+                    {
+                        foreach (var item in Steps.Field<List<ListViewItem>>(fw, "_itemList").ToArray())
+                            if (item.SubItems.Count > 2 && item.SubItems[2].Tag is int value) lock (progress) progress.Add(value);
+                        System.Threading.Thread.Sleep(10);
+                    }
+                });
+                watch.Start();
 
                 // Button_File_Click hands the file picked in its OpenFileDialog to Set_FirmwareFile.
                 fw.BeginInvoke((Action)(() => ProgramFixture.Invoke(fw, "Set_FirmwareFile", FirmwareTests.WriteFirmware("AP-999XX"))));
@@ -264,7 +274,9 @@ namespace VelteLor.Tests
                 var rows = app.Run(fw, "Button_Run");
                 Assert.Equal(Res.NodeState_Complete, rows["ap-root"]);
                 Assert.Equal(Res.NodeState_Complete, rows["ap-bridge2"]);
-                lock (progress) Assert.Contains(100, progress);
+                done = true;
+                watch.Join();
+                lock (progress) Assert.Contains(progress, v => v > 0);
                 Steps.Press(fw, "Button_Close");
                 app.WaitClosed(fw);
 

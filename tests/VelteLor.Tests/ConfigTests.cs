@@ -94,7 +94,11 @@ namespace VelteLor.Tests
 
                 app.ReloadAll();
                 Assert.Equal("127.0.0.9", app.Node("ap-bridge1").IPAddr.ToString());
-                config = OpenConfig<Dialog_Config>("ap-bridge1");
+                // This time by a double-click on the row.
+                app.SelectOnly("ap-bridge1");
+                var list = Steps.Field<Control>(app.Main, "_nodeListView");
+                app.Main.BeginInvoke((Action)(() => ProgramFixture.Invoke(list, "OnMouseDoubleClick", new MouseEventArgs(MouseButtons.Left, 2, 10, 10, 0))));
+                config = app.WaitForm<Dialog_Config>(20);
                 Assert.Equal("changed", Text(config, "Text_SSID"));
                 Assert.Equal("NewPreSharedKey", Text(config, "Text_EncryptionKey"));
                 Assert.Equal("127.0.0.9", Address(config, "Text_IP_"));
