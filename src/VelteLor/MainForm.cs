@@ -462,13 +462,32 @@ namespace VelteLor
                 return;
             }
 
-            // The URL is built from the node's address and a resource string, with a trailing
-            // slash.
+            // The URL is built from the node's dotted address and a resource string, with a
+            // trailing slash, e.g. http://127.0.0.2/en/.
             string url = string.Format(
                 @"http://{0}/{1}/",
-                nodeInfoList[0].IPAddr.Address,
+                nodeInfoList[0].IPAddr.ToString(),
                 Properties.Resources.Web_StringType);
-            // Process.Start with a URL hands it to the shell, which opens the default browser.
+            OpenUrl(url);
+        }
+
+        /// <summary>
+        /// Hands a URL to the desktop, which opens the default browser. On Windows Process.Start
+        /// with a URL goes to the shell. Mono (6.8) finds xdg-open for a URL but then fails with
+        /// "Cannot find the specified file", so there the URL goes to xdg-open directly.
+        /// </summary>
+        private static void OpenUrl(string url)
+        {
+            if (Environment.OSVersion.Platform == PlatformID.Unix)
+            {
+                var startInfo = new System.Diagnostics.ProcessStartInfo("xdg-open", "\"" + url + "\"")
+                {
+                    UseShellExecute = false,
+                };
+                using (System.Diagnostics.Process.Start(startInfo)) { }
+                return;
+            }
+
             System.Diagnostics.Process.Start(url);
         }
 
