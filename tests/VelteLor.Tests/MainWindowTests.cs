@@ -342,7 +342,7 @@ namespace VelteLor.Tests
             Expect(true, true);
             app.Select("ap-root", "ap-bridge2");
             Expect(true, false);
-            Assert.Equal(new[] { "ap-root", "ap-bridge2" }, app.Call(() => ((NodeInfo[])Invoke(app.Main, "Get_SelectedNodes")).Select(n => n.HostName).OrderBy(h => h.Length).ToArray()));
+            Assert.Equal(new[] { "ap-bridge2", "ap-root" }, app.Call(() => ((NodeInfo[])Invoke(app.Main, "Get_SelectedNodes")).Select(n => n.HostName).OrderBy(h => h, StringComparer.Ordinal).ToArray()));
             app.Do(() => ListView.SelectedIndices.Clear());
             Expect(false, false);
             // The CSV export needs a node list, not a selection.
