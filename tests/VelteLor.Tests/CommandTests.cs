@@ -92,7 +92,7 @@ namespace VelteLor.Tests
         public CommandTests(ProgramFixture app) { this.app = app; }
 
         private void UsePasswordDialog() => app.WriteSettings(s => { s.UseDefaultPassword = false; s.DefaultPassword = ""; });
-        private void UseDefaultPassword() => app.WriteSettings(s => { s.UseDefaultPassword = true; s.DefaultPassword = ProgramFixture.Password; s.ReloadConfirm = false; s.AutoReload = false; });
+        private void UseDefaultPassword() => app.TestSettings();
 
         private Dialog_Password Password(string host, string password)
         {

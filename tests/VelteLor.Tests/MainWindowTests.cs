@@ -121,16 +121,6 @@ namespace VelteLor.Tests
             app.WaitClosed(app.WaitForm<Dialog_SearchNode>());
         }
 
-        private void RestoreSettings()
-        {
-            app.WriteSettings(s =>
-            {
-                s.Timeout = 1; s.UseDefaultPassword = true; s.DefaultPassword = ProgramFixture.Password;
-                s.ReloadConfirm = false; s.AutoReload = false;
-                s.UseBroadcast = true; s.SearchAddress = false; s.IPAddressList = null;
-            });
-        }
-
         /// <summary>Selects tree nodes by host name with the mouse, Ctrl held for more than one.</summary>
         private void SelectInTopology(params string[] hostNames)
         {
@@ -593,7 +583,7 @@ namespace VelteLor.Tests
             }
             finally
             {
-                RestoreSettings();
+                app.TestSettings();
                 ReloadAll();
             }
         }
@@ -746,7 +736,7 @@ namespace VelteLor.Tests
             }
             finally
             {
-                RestoreSettings();
+                app.TestSettings();
             }
         }
 
@@ -806,7 +796,7 @@ namespace VelteLor.Tests
             }
             finally
             {
-                RestoreSettings();
+                app.TestSettings();
             }
         }
 

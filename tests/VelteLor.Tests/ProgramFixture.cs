@@ -33,9 +33,7 @@ namespace VelteLor.Tests
             _userSettings = ReadKey(Registry.CurrentUser);
             Registry.CurrentUser.DeleteSubKeyTree(Key, false);
             Registry.LocalMachine.DeleteSubKeyTree(Key, false);
-            // A one-second search, the stand-in's root password as the default password, and no
-            // reload question unless a test asks for it.
-            WriteSettings(s => { s.Timeout = 1; s.UseDefaultPassword = true; s.DefaultPassword = Password; s.ReloadConfirm = false; s.AutoReload = false; });
+            TestSettings();
 
             var shown = new ManualResetEventSlim();
             _ui = new Thread(() =>
@@ -68,6 +66,17 @@ namespace VelteLor.Tests
             root.DeleteSubKeyTree(Key, false);
             if (value != null) using (var key = root.CreateSubKey(Key)) key.SetValue("Settings", value);
         }
+
+        /// <summary>
+        /// The options the tests start from: a two-second search by broadcast, the stand-in's root
+        /// password as the default password, and no reload question or automatic reload.
+        /// </summary>
+        public void TestSettings() => WriteSettings(s =>
+        {
+            s.Timeout = 2; s.UseDefaultPassword = true; s.DefaultPassword = Password;
+            s.ReloadConfirm = false; s.AutoReload = false;
+            s.UseBroadcast = true; s.SearchAddress = false; s.IPAddressList = null;
+        });
 
         /// <summary>Changes the stored options and has the main window read them again.</summary>
         public void WriteSettings(Action<AppSettings> change)

@@ -236,8 +236,8 @@ namespace VelteLor.Dialogs
 		}
 
 		/// <summary>
-		/// A progress value (0 to 100) is drawn as a bar in the status column; null shows the
-		/// status text.
+		/// A progress value (0 to 100) is drawn as a bar in the status column, or as a percentage
+		/// where no bar can be drawn; null shows the status text.
 		/// </summary>
 		private void Update_NodeStatus(NodeInfo node, int? progress)
 		{
@@ -245,7 +245,7 @@ namespace VelteLor.Dialogs
 			if (checkItems.Any())
 			{
 				ListViewItem.ListViewSubItem status = checkItems.First().SubItems[2];
-				status.Text = GetString_FromNodeState(node.Status);
+				status.Text = progress.HasValue ? progress + "%" : GetString_FromNodeState(node.Status);
 				status.Tag = progress;
 			}
 
