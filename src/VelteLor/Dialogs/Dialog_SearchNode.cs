@@ -369,9 +369,14 @@ namespace VelteLor.Dialogs
 
 		private void Order_NodeInfoList()
 		{
-			Check_OfflineNode();
+			// The last tick's replies may still be arriving: a reply replaces its entry by a
+			// remove and an add, so the merge reads the list under the same lock.
+			lock (_lock)
+			{
+				Check_OfflineNode();
 
-			Refresh_NodeInfoList();
+				Refresh_NodeInfoList();
+			}
 		}
 
 		/// <summary>
