@@ -16,9 +16,12 @@ namespace VelteLor.Tests
     /// <summary>Steps shared by the command and configuration tests.</summary>
     internal static class Steps
     {
+        /// <summary>A form of the given type name open and visible (Mono's own dialogs are internal types).</summary>
+        public static Form WaitOpenForm(this ProgramFixture app, string typeName, int seconds = 30) =>
+            app.WaitFor(() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == typeName && f.Visible), seconds);
+
         /// <summary>Waits for a message box (Mono's MessageBoxForm, possibly on a worker thread).</summary>
-        public static Form WaitMessageBox(this ProgramFixture app, int seconds = 30) =>
-            app.WaitFor(() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm" && f.Visible), seconds);
+        public static Form WaitMessageBox(this ProgramFixture app, int seconds = 30) => app.WaitOpenForm("MessageBoxForm", seconds);
 
         public static string MessageText(Form box) =>
             (string)box.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(box);
@@ -48,13 +51,6 @@ namespace VelteLor.Tests
                 app.Reload();
                 if (app.Call(() => app.Nodes.Count > 0 && app.Nodes.All(n => n.IPAddr.Address != 0))) return;
             }
-        }
-
-        /// <summary>Selects exactly these rows of the list view (the fixture's Select keeps earlier selections).</summary>
-        public static void SelectOnly(this ProgramFixture app, params string[] hostNames)
-        {
-            app.Do(() => ((ListView)ProgramFixture.Get(app.Main, "_nodeListView")).SelectedIndices.Clear());
-            app.Select(hostNames);
         }
 
         /// <summary>The host name and status text of each row of a command dialog's node list.</summary>
@@ -111,7 +107,7 @@ namespace VelteLor.Tests
             UsePasswordDialog();
             try
             {
-                app.SelectOnly("ap-root");
+                app.Select("ap-root");
                 app.Click(app.Main, "Submenu_Restart");
                 var restart = app.WaitForm<Dialog_Restart>();
                 Steps.Press(restart, "Button_Restart");
@@ -142,7 +138,7 @@ namespace VelteLor.Tests
             UsePasswordDialog();
             try
             {
-                app.SelectOnly("ap-root");
+                app.Select("ap-root");
                 app.Click(app.Main, "Submenu_Restart");
                 var restart = app.WaitForm<Dialog_Restart>();
                 Steps.Press(restart, "Button_Restart");
@@ -167,7 +163,7 @@ namespace VelteLor.Tests
             try
             {
                 // The default password of the options is used without asking.
-                app.SelectOnly("ap-root", "ap-bridge1");
+                app.Select("ap-root", "ap-bridge1");
                 app.Click(app.Main, "Submenu_Restart");
                 var restart = app.WaitForm<Dialog_Restart>();
                 var rows = app.Run(restart, "Button_Restart");
@@ -190,7 +186,7 @@ namespace VelteLor.Tests
             app.WriteSettings(s => s.ReloadConfirm = true);
             try
             {
-                app.SelectOnly("ap-bridge1", "ap-bridge2");
+                app.Select("ap-bridge1", "ap-bridge2");
                 app.Click(app.Main, "Submenu_RebuildWDS");
                 var wds = app.WaitForm<Dialog_RebuildWDS>();
                 var rows = app.Run(wds, "Button_Run");
@@ -214,7 +210,7 @@ namespace VelteLor.Tests
             try
             {
                 // Change the device first (Settings > Config, a new SSID).
-                app.SelectOnly("ap-root");
+                app.Select("ap-root");
                 app.Click(app.Main, "Submenu_Config");
                 var config = app.WaitForm<Dialog_Config>(20);
                 app.SetText(config, "Text_SSID", "changed");
@@ -222,7 +218,7 @@ namespace VelteLor.Tests
                 app.WaitClosed(app.WaitForm<Dialog_SetConfig>(10), 30);
                 app.ReloadAll();
 
-                app.SelectOnly("ap-root");
+                app.Select("ap-root");
                 app.Click(app.Main, "Submenu_FactoryDefault");
                 var fd = app.WaitForm<Dialog_FactoryDefault>();
                 var rows = app.Run(fd, "Button_Initialize");
@@ -231,7 +227,7 @@ namespace VelteLor.Tests
                 app.WaitClosed(fd);
 
                 app.ReloadAll();
-                app.SelectOnly("ap-root");
+                app.Select("ap-root");
                 app.Click(app.Main, "Submenu_Config");
                 config = app.WaitForm<Dialog_Config>(20);
                 Assert.Equal("AP-415AN", app.Call(() => Steps.Field<TextBox>(config, "Text_SSID").Text));
@@ -247,7 +243,7 @@ namespace VelteLor.Tests
             app.ReloadAll();
             try
             {
-                app.SelectOnly("ap-root", "ap-bridge2");
+                app.Select("ap-root", "ap-bridge2");
                 app.Click(app.Main, "Submenu_FWUpdate");
                 var fw = app.WaitForm<Dialog_FirmwareUpdate>();
                 // The status column carries the progress value (drawn as a bar) while a node updates.

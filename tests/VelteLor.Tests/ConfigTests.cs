@@ -32,7 +32,7 @@ namespace VelteLor.Tests
         /// <summary>Settings &gt; Config with the given nodes selected: the get dialog runs, then the config dialog opens.</summary>
         private TForm OpenConfig<TForm>(params string[] hosts) where TForm : Form
         {
-            app.SelectOnly(hosts);
+            app.Select(hosts);
             app.Click(app.Main, "Submenu_Config");
             app.WaitForm<Dialog_GetConfig>(10);
             return app.WaitForm<TForm>(20);
@@ -95,7 +95,7 @@ namespace VelteLor.Tests
                 app.ReloadAll();
                 Assert.Equal("127.0.0.9", app.Node("ap-bridge1").IPAddr.ToString());
                 // This time by a double-click on the row.
-                app.SelectOnly("ap-bridge1");
+                app.Select("ap-bridge1");
                 var list = Steps.Field<Control>(app.Main, "_nodeListView");
                 app.Main.BeginInvoke((Action)(() => ProgramFixture.Invoke(list, "OnMouseDoubleClick", new MouseEventArgs(MouseButtons.Left, 2, 10, 10, 0))));
                 config = app.WaitForm<Dialog_Config>(20);

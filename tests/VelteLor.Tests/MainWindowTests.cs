@@ -12,6 +12,7 @@ using VelteLor.MainFormItem;
 using VelteLor.Settings;
 using VelteLor.Utilities;
 using Xunit;
+using static VelteLor.Tests.Steps;
 
 namespace VelteLor.Tests
 {
@@ -32,8 +33,6 @@ namespace VelteLor.Tests
 
         private NodeListView ListView => app.Call(() => (NodeListView)ProgramFixture.Get(app.Main, "_nodeListView"));
         private TreeView TreeView => app.Call(() => (TreeView)ProgramFixture.Get(app.Main, "_topologyTreeView"));
-
-        private static T Field<T>(object owner, string name) => (T)ProgramFixture.Get(owner, name);
 
         /// <summary>The list view's rows as the user sees them, column by column.</summary>
         private string[][] Rows(NodeListView view = null) => app.Call(() =>
@@ -68,10 +67,6 @@ namespace VelteLor.Tests
                 if (Error != null) throw new Exception("the UI action failed", Error);
             }
         }
-
-        /// <summary>A form of the given type name open and visible (Mono's own dialogs are internal types).</summary>
-        private Form WaitOpenForm(string typeName, int seconds = 30) =>
-            app.WaitFor(() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == typeName && f.Visible), seconds);
 
         private bool FormOpen<TForm>() where TForm : Form => app.Call(() => Application.OpenForms.OfType<TForm>().Any(f => f.Visible));
 
@@ -389,7 +384,7 @@ namespace VelteLor.Tests
         /// </summary>
         private void SaveAs(string path)
         {
-            Form dialog = WaitOpenForm("DialogForm");
+            Form dialog = app.WaitOpenForm("DialogForm");
             app.Do(() =>
             {
                 List<Control> controls = AllControls(dialog).ToList();
@@ -506,7 +501,7 @@ namespace VelteLor.Tests
                 // Neither broadcast nor an address list: refused with a message, nothing saved.
                 app.Do(() => { C<CheckBox>("Check_BroadCast").Checked = false; });
                 app.Click(d, "Button_Apply");
-                Form message = WaitOpenForm("MessageBoxForm");
+                Form message = app.WaitMessageBox();
                 Assert.Equal(Properties.Resources.Msg_DeviceSearch_CheckError, app.Call(() => (string)ProgramFixture.Get(message, "msgbox_text")));
                 app.Do(() => message.Close());
                 app.WaitClosed(message);
@@ -981,7 +976,7 @@ namespace VelteLor.Tests
             {
                 bool written = false;
                 Pending done = Begin(() => written = CSVManager.Write(nodes, rows));
-                Form dialog = WaitOpenForm("DialogForm");
+                Form dialog = app.WaitOpenForm("DialogForm");
                 // The suggested name is the time of the export.
                 string suggested = app.Call(() => AllControls(dialog).OfType<ComboBox>().Select(c => c.Text).FirstOrDefault(t => System.Text.RegularExpressions.Regex.IsMatch(t ?? "", @"^\d{8}_\d{6}")));
                 Assert.NotNull(suggested);
@@ -993,7 +988,7 @@ namespace VelteLor.Tests
                 // Cancel: nothing is written.
                 File.Delete(file);
                 done = Begin(() => written = CSVManager.Write(nodes, rows));
-                dialog = WaitOpenForm("DialogForm");
+                dialog = app.WaitOpenForm("DialogForm");
                 app.Do(() => AllControls(dialog).OfType<Button>().First(b => b.Text.Replace("&", "") == "Cancel").PerformClick());
                 done.Wait();
                 Assert.False(written);

@@ -167,13 +167,14 @@ namespace VelteLor.Tests
             WaitClosed(search);
         }
 
-        /// <summary>Shows the list view and selects the rows of the given host names.</summary>
+        /// <summary>Shows the list view and selects exactly the rows of the given host names.</summary>
         public void Select(params string[] hostNames)
         {
             Do(() =>
             {
-                Invoke(Main, "Switch_ListView", null, null);
                 var view = (MainFormItem.NodeListView)Get(Main, "_nodeListView");
+                view.SelectedIndices.Clear();
+                Invoke(Main, "Switch_ListView", null, null);
                 for (int i = 0; i < Nodes.Count; i++)
                 {
                     if (hostNames.Contains(Nodes[i].HostName)) view.Items[i].Selected = true;

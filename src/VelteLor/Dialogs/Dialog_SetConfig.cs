@@ -85,10 +85,6 @@ namespace VelteLor.Dialogs
 			{
 				this.Invoke((MethodInvoker)(() =>
 				{
-					if (_tcpMgr != null)
-					{
-						_tcpMgr.Disconnect();
-					}
 					if (_nodeInfo.Status != NodeStatus.Complete)
 					{
 						MessageBox.Show(this, Properties.Resources.Msg_SetConfig_Error, VersionInfo.AppName, MessageBoxButtons.OK, MessageBoxIcon.Error);
