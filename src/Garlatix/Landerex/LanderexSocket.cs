@@ -30,18 +30,13 @@ namespace Garlatix.Landerex
         #region Event trigger method
         public void OnReceived(object sender, LanderexReceiveEventArgs args)
         {
-            if (Received != null)
-            {
-                Received(this, args);
-            }
+            // Read once: a command may detach its handler on another thread meanwhile.
+            Received?.Invoke(this, args);
         }
 
         public void OnNotificated(object sender, LanderexLibraryEventArgs args)
         {
-            if (Notificated != null)
-            {
-                Notificated(this, args);
-            }
+            Notificated?.Invoke(this, args);
         }
         #endregion
     };

@@ -442,8 +442,8 @@ namespace Garlatix.Landerex
                 {
                     // アドレスコピー
                     System.Net.NetworkInformation.PhysicalAddress adr = adapter.GetPhysicalAddress(); // インターフェースの物理アドレスを取得
-                    // Copies the interface's address bytes over the start of addr. An empty
-                    // address leaves addr unchanged.
+                    // Adapters without a 6-byte hardware address (loopback, tunnels) are passed over.
+                    if (adr.GetAddressBytes().Length != addr.Length) continue;
                     adr.GetAddressBytes().CopyTo(addr, 0);
                     break;
                 }
@@ -991,11 +991,12 @@ namespace Garlatix.Landerex
         /// </summary>
         public static void ReleaseLibrary()
         {
-            // Without an instance, the library is still uninitialized directly. The field is not
-            // cleared after Dispose.
+            // Without an instance, the library is still uninitialized directly. The field is
+            // cleared after Dispose, so Instance or InstanceEx initializes the library again.
             if (_instance != null)
             {
                 _instance.Dispose();
+                _instance = null;
             }
             else
             {
@@ -1027,8 +1028,8 @@ namespace Garlatix.Landerex
             IntPtr hwnd = System.IntPtr.Zero;
 
             var addr = new byte[6];
-            // Uses the first network interface that is Up. If none is found, the host ID stays as
-            // zeros.
+            // Uses the first network interface that is Up and has a 6-byte hardware address. If none
+            // is found, the host ID stays as zeros.
             getMyEthernetAddress(ref addr);
             
 
@@ -1140,6 +1141,7 @@ namespace Garlatix.Landerex
                 form.LanderexReceived -= new LanderexReceiveEventHandler(socket.OnReceived);
                 form.LanderexEvent -= new LanderexLibraryEventHandler(socket.OnNotificated);
                 this._socketMap.Remove(socket);
+                form.Dispose();
             }
             return ret;
         }
@@ -1701,7 +1703,7 @@ namespace Garlatix.Landerex
                     //別スレッドでイベントを通知する。
                     new Thread(
                         () =>
-                        LanderexReceived(this, new LanderexReceiveEventArgs(response))).Start();
+                        LanderexReceived?.Invoke(this, new LanderexReceiveEventArgs(response))).Start();
                 }
             }
 
@@ -1752,7 +1754,7 @@ namespace Garlatix.Landerex
 
                     //別スレッドでイベントを通知する。
                     new Thread(
-                        () => { if (LanderexEvent != null) LanderexEvent(this, new LanderexLibraryEventArgs(code, evData)); }).Start();
+                        () => LanderexEvent?.Invoke(this, new LanderexLibraryEventArgs(code, evData))).Start();
                     
                 }
             }
