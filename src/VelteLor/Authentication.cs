@@ -40,17 +40,19 @@ namespace VelteLor
         }
 
         /// <summary>
-        /// Detaches only the Received handler. The socket stays open and is owned by the caller.
+        /// Detaches the handlers. The socket stays open and is owned by the caller.
         /// </summary>
         public void Close()
         {
             _socket.Received -= _socket_Received;
+            _socket.Notificated -= _socket_Notificated;
         }
         void Initialize(LanderexWrapper wrapper, LanderexSocket socket)
         {
             _wrapper = wrapper;
             _socket = socket;
             _socket.Received += _socket_Received;
+            _socket.Notificated += _socket_Notificated;
         }
         public Process_Status Status { get { return _status; } }
         /// <summary>

@@ -96,10 +96,7 @@ namespace VelteLor
                 // Get password
                 string pass = "";
 
-                // This always announces on the socket saved by the list form of SendCommand_Auth,
-                // not on the socket passed in, so that field must already be set before a
-                // single-node call.
-                SendCommand_Announce(_socket_Auth, node);
+                SendCommand_Announce(socket, node);
 
                 // The stored default password is tried first; the dialog is shown only when no
                 // default is enabled, and cancelling it marks the node Canceled without sending
@@ -142,6 +139,7 @@ namespace VelteLor
                             else
                             {
                                 node.Status = NodeStatus.Canceled;
+                                authComm.Close();
                                 return;
                             }
                         }
@@ -230,16 +228,17 @@ namespace VelteLor
                 _parent.BeginInvoke(new Action(delegate()
                 {
                     dlg.ShowDialog(_parent);
+                    dlg.Dispose();
                 }));
             }
 
             private void dlg_CompleteEvent(object sender, SetPasswordEvent e)
             {
-                // The canceled flag and password are written here on the UI thread and read by the
-                // waiting worker once this flag is false.
-                _runningPasswordDlg = false;
+                // The canceled flag and password are written here on the UI thread, before the
+                // flag that lets the waiting worker read them.
                 _authCanceled = e.Canceled;
                 _password = e.Password;
+                _runningPasswordDlg = false;
             }
         #endregion
         #region Complete_Auth
@@ -444,8 +443,6 @@ namespace VelteLor
                     // each such node.
                     if (node.Status == NodeStatus.Complete)
                     {
-                        // The restart announce goes through the reboot socket field rather than
-                        // this socket, because SendCommand_Reboot always announces on that field.
                         SendCommand_Reboot(node, _socket_Default, false);
                     }
 
@@ -491,7 +488,7 @@ namespace VelteLor
                 node.Status = NodeStatus.Running;
 
                 // Anounce command
-                SendCommand_Announce(_socket_Reboot, node);
+                SendCommand_Announce(socket, node);
 
                 StatusUpdate(node);
 

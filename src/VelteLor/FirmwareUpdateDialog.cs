@@ -65,12 +65,12 @@ namespace VelteLor
                         _updateTime = DateTime.Now;
                         if (data.Command == LanderexDefines.Command.Control)
                         {
-                            // Throttles reports. The first nonzero value always passes; after
-                            // that, only a rise of at least 20 is reported. Example: after 5 is
+                            // Throttles reports. The first nonzero value and 100 always pass; in
+                            // between, only a rise of at least 20 is reported. Example: after 5 is
                             // reported, 12 is dropped and 25 is reported.
                             if (_progress > 0)
                             {
-                                if (data.Progress - _progress < 20) return;
+                                if (data.Progress - _progress < 20 && data.Progress < 100) return;
                             }
                             _progress = data.Progress;
                             // Truncated, so a progress of 24.9 is reported as 24.

@@ -411,8 +411,9 @@ namespace VelteLor
                 return st;
             }
             /// <summary>
-            /// An empty array gives 0 and a single byte is taken as-is. Longer arrays are reversed
-            /// in the caller's own array and read as a big-endian Int32.
+            /// An empty array gives 0 and a single byte is taken as-is. Longer arrays are read as a
+            /// big-endian number from a reversed copy, zero-filled to at least four bytes; of more
+            /// than four bytes the last four count.
             /// </summary>
             int Convert_ByteArraytoInt(byte[] data)
             {
@@ -421,10 +422,10 @@ namespace VelteLor
                 if (data.Length == 1)
                     return (int)data[0];
 
-                byte[] buf = new byte[data.Length];
+                byte[] buf = new byte[Math.Max(data.Length, 4)];
                 data.CopyTo(buf, 0);
-                Array.Reverse(data);
-                return BitConverter.ToInt32(data, 0);
+                Array.Reverse(buf, 0, data.Length);
+                return BitConverter.ToInt32(buf, 0);
 
             }
         }

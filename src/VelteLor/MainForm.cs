@@ -990,8 +990,11 @@ namespace VelteLor
             WindowSettings winSetting = RegistryManager.Load_WindowSettings();
             if (winSetting != null)
             {
-                winSetting.WindowLocation   = this.Location;
-                winSetting.WindowSize       = this.Size;
+                // A minimized or maximized window keeps its normal bounds, so the next start
+                // opens it on-screen at its normal size.
+                Rectangle bounds = (this.WindowState == FormWindowState.Normal) ? this.Bounds : this.RestoreBounds;
+                winSetting.WindowLocation   = bounds.Location;
+                winSetting.WindowSize       = bounds.Size;
 
                 // Column widths are taken from the list view so the next start can restore them
                 // through Set_ColumnWidthFromSettings.

@@ -316,6 +316,32 @@ namespace VelteLor.Tests
         }
 
         [Fact]
+        public void NodeWithoutDevice_SignInOverTcp_EndsWhenTheConnectionTimesOut()
+        {
+            // Over TCP the sign-in counts no time of its own; the connection's timeout ends it.
+            var wrapper = Steps.Field<LanderexWrapper>(app.Main, "_wrapper");
+            LanderexSocket socket = app.Call(() => wrapper.CreateSocket(true));
+            try
+            {
+                NodeInfo ghost = Ghost();
+                var mgr = new CommandMgr(wrapper);
+                mgr.Set_parent(app.Main);
+                var done = new System.Threading.ManualResetEventSlim();
+                mgr.Auth_CompleteEvent += (s, e) => done.Set();
+                mgr.SendCommand_Auth(new[] { ghost }, socket, true, true);
+                var timeout = new LanderexEventData(socket, LanderexDefines.EventCode.TcpTimeout, ghost.IPAddr.Address, new byte[6], LanderexDefines.Command.None, (char)0);
+                for (int i = 0; i < 50 && !done.IsSet; i++)
+                {
+                    socket.OnNotificated(socket, new LanderexLibraryEventArgs(LanderexDefines.EventCode.TcpTimeout, timeout));
+                    done.Wait(200);
+                }
+                Assert.True(done.IsSet);
+                Assert.Equal(NodeStatus.Timeout, ghost.Status);
+            }
+            finally { app.Do(() => wrapper.CloseSocket(socket)); }
+        }
+
+        [Fact]
         public void NodeWithoutDevice_GetConfigStopsWithTheTimeoutMessage()
         {
             // About 5 s, as above; here failures are not ignored, so the user is told.

@@ -121,11 +121,17 @@ namespace VelteLor.Tests
         }
 
         [Fact]
-        public void Numbers_ZeroOneOrLastFourBytesBigEndian()
+        public void Numbers_ZeroOneTwoOrLastFourBytesBigEndian_TheReplyStaysAsItWas()
         {
             Assert.Equal(0, Decode(Mac, ConfigTag(0xE02C01u, Conf(0x010101))).ConfigStatus.LEDTimeout);
             Assert.Equal(45, Decode(Mac, ConfigTag(0xE02C01u, Conf(0x010101, 45))).ConfigStatus.LEDTimeout);
             Assert.Equal(20, Decode(Mac, ConfigTag(0xE02C01u, Conf(0x010101, 9, 9, 0, 0, 0, 20))).ConfigStatus.LEDTimeout);
+            // A 16-bit port number.
+            Assert.Equal(54322, Decode(Mac, ConfigTag(0xE02C02u, Conf(0x020101, 0xD4, 0x32))).ConfigStatus.FilterStartPort);
+
+            byte[] value = { 0, 0, 0, 30 };
+            Decode(Mac, ConfigTag(0xE02C01u, Conf(0x010101, value)));
+            Assert.Equal(new byte[] { 0, 0, 0, 30 }, value);
         }
 
         [Fact]

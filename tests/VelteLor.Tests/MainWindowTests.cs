@@ -817,6 +817,10 @@ namespace VelteLor.Tests
             {
                 using (var view = new NodeListView())
                 {
+                    // A header click before the first reload sorts nothing.
+                    Invoke(view, "OnColumnClick", new ColumnClickEventArgs((int)CW_No.CW_HostName));
+                    Assert.Null(view.ItemList);
+
                     var nodes = new List<NodeInfo>
                     {
                         NewNode("b", "02:00:00:00:00:0A", "127.0.0.10", hop: 9),
@@ -842,6 +846,39 @@ namespace VelteLor.Tests
                     view.Reload(new List<NodeInfo>());
                     Invoke(view, "ColumnSort", (int)CW_No.CW_HostName);
                     Assert.Empty(view.ItemList);
+                }
+            });
+        }
+
+        [Fact]
+        public void Rule_RowIcon_DrawnInTheFirstColumnOnly_CentredInTheRow()
+        {
+            app.Do(() =>
+            {
+                using (var view = new NodeListView())
+                using (var images = new ImageList { ImageSize = new System.Drawing.Size(16, 16) })
+                using (var icon = new System.Drawing.Bitmap(16, 16))
+                using (var canvas = new System.Drawing.Bitmap(200, 20))
+                {
+                    using (var g = System.Drawing.Graphics.FromImage(icon)) g.Clear(System.Drawing.Color.Red);
+                    images.Images.Add(icon);
+                    view.SmallImageList = images;
+                    var item = new ListViewItem(new[] { "1", "ap-root" }) { ImageIndex = 0 };
+                    using (var g = System.Drawing.Graphics.FromImage(canvas))
+                    {
+                        g.Clear(System.Drawing.Color.White);
+                        for (int column = 0; column < 2; column++)
+                        {
+                            var bounds = new System.Drawing.Rectangle(column * 100, 0, 100, 20);
+                            Invoke(view, "OnDrawSubItem", new DrawListViewSubItemEventArgs(g, bounds, item, item.SubItems[column], 0, column,
+                                view.Columns[column], ListViewItemStates.Default));
+                        }
+                    }
+                    bool Red(int x, int y) { var c = canvas.GetPixel(x, y); return c.R > 200 && c.G < 60 && c.B < 60; }
+                    // A 16-pixel icon in a 20-pixel row: rows 2 to 17.
+                    Assert.True(Red(8, 2) && Red(8, 17));
+                    Assert.False(Red(8, 1) || Red(8, 18));
+                    Assert.False(Enumerable.Range(100, 20).Any(x => Red(x, 10)));
                 }
             });
         }

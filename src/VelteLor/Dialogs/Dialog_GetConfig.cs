@@ -85,6 +85,8 @@ namespace VelteLor.Dialogs
 			// through here.
 			Send_LED_OFF();	// バスパワー充電ノード 電源LED消灯
 			base.OnClosing(e);
+			// The socket is released once the close goes ahead.
+			if (!e.Cancel) _wrapper.CloseSocket(_socket);
 		}
 
 		/// <summary>

@@ -104,7 +104,8 @@ namespace VelteLor.MainFormItem
                 node.Tag = null;
             }
 
-            SelectedChanged();
+            // Raised once, by the outermost call, not at every level of the recursion.
+            if (nodes == Nodes) SelectedChanged();
         }
 
         /// <summary>
@@ -158,6 +159,7 @@ namespace VelteLor.MainFormItem
             }
 
             SelectedChanged();
+            base.OnNodeMouseClick(e);
         }
 
         protected override void OnMouseDown(MouseEventArgs e)
@@ -228,9 +230,8 @@ namespace VelteLor.MainFormItem
             {
                 // Selected nodes get a half-transparent vertical gradient in the same colours as
                 // the Win7_ListView rows.
-                LinearGradientBrush linGrBrush = new LinearGradientBrush(e.Bounds, Color.FromArgb(128, Color.FromArgb(220, 235, 252)), Color.FromArgb(128, Color.FromArgb(193, 220, 252)), LinearGradientMode.Vertical);
-
-                g.FillRectangle(linGrBrush, e.Bounds.X, e.Bounds.Y, e.Bounds.Width, e.Bounds.Height);
+                using (LinearGradientBrush linGrBrush = new LinearGradientBrush(e.Bounds, Color.FromArgb(128, Color.FromArgb(220, 235, 252)), Color.FromArgb(128, Color.FromArgb(193, 220, 252)), LinearGradientMode.Vertical))
+                    g.FillRectangle(linGrBrush, e.Bounds.X, e.Bounds.Y, e.Bounds.Width, e.Bounds.Height);
             }
 
             // Icon Hit 영역 계산
@@ -245,8 +246,11 @@ namespace VelteLor.MainFormItem
                 img.Dispose();
             }
 
-            // Item 크기
-            var strSize = Utilities.Utilities.Get_StringHeight(g, text, this.Font);
+            // Resize Font
+            Font sizedFont = new Font(this.Font.FontFamily, 10, System.Drawing.FontStyle.Bold);
+
+            // Item 크기, measured in the font the text is drawn in
+            var strSize = Utilities.Utilities.Get_StringHeight(g, text, sizedFont);
 
             // Item의 가운데로 정렬하기 위해 아이템 높이 계산
             int itemHeightOffset = (e.Bounds.Height - strSize.Height);
@@ -263,10 +267,8 @@ namespace VelteLor.MainFormItem
             txtRect.Width = e.Bounds.Width;
             txtRect.Height = e.Bounds.Height;
 
-            // Resize Font
-            Font sizedFont = new Font(this.Font.FontFamily, 10, System.Drawing.FontStyle.Bold);
-
             TextRenderer.DrawText(e.Graphics, text, sizedFont, txtRect, fontColor, backColor, TextFormatFlags.Default);
+            sizedFont.Dispose();
         }
 
         protected override CreateParams CreateParams

@@ -446,8 +446,8 @@ namespace VelteLor.MainFormItem
         {
             var idx = columnIndex;
 
-            // Check Empty List
-            if (_itemList.Count <= 0)
+            // Check Empty List (none before the first Reload)
+            if (_itemList == null || _itemList.Count <= 0)
             {
                 return;
             }

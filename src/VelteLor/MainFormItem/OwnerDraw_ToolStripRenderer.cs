@@ -19,19 +19,22 @@ namespace VelteLor.MainFormItem
             // Active & Pressed or Checked
             if (tsButton.Pressed || tsButton.Checked)
             {
-                var pressRect = new SolidBrush(Color.FromArgb(0, 37, 86));
-                var pressBorder = new Pen(Color.FromArgb(77, 103, 137));
-
-                e.Graphics.FillRectangle(pressRect, rect);
-                e.Graphics.DrawRectangle(pressBorder, rect);
+                using (var pressRect = new SolidBrush(Color.FromArgb(0, 37, 86)))
+                using (var pressBorder = new Pen(Color.FromArgb(77, 103, 137)))
+                {
+                    e.Graphics.FillRectangle(pressRect, rect);
+                    e.Graphics.DrawRectangle(pressBorder, rect);
+                }
             }
             // Active & Selected
             else if (tsButton.Selected)
             {
-                var pressRect = new SolidBrush(Color.FromArgb(21, 55, 100));
-                var pressBorder = new Pen(Color.FromArgb(77, 103, 137));
-                e.Graphics.FillRectangle(pressRect, rect);
-                e.Graphics.DrawRectangle(pressBorder, rect);
+                using (var pressRect = new SolidBrush(Color.FromArgb(21, 55, 100)))
+                using (var pressBorder = new Pen(Color.FromArgb(77, 103, 137)))
+                {
+                    e.Graphics.FillRectangle(pressRect, rect);
+                    e.Graphics.DrawRectangle(pressBorder, rect);
+                }
             }
             // Default Render
             else

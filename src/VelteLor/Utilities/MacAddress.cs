@@ -140,7 +140,8 @@ namespace VelteLor.Utilities
                 return false;
             }
 
-            Char[] delimiters = { ':', ' ', '-' };
+            // A tab is whitespace to the format check as well.
+            Char[] delimiters = { ':', ' ', '-', '\t' };
             // Removing the separators leaves twelve hex digits, at most 48 bits, so the hex parse
             // fits in a ulong.
             String[] sps = MacAddrString.Split(delimiters, 6);

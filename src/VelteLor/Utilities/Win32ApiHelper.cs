@@ -58,7 +58,7 @@ namespace VelteLor.Utilities
             public IntPtr Bitmap;//hbm;
             public int TextMax;//cchTextMax;
             public ListViewColumnFormat Format;//fmt;
-            public int LParam;//lParam;
+            public IntPtr LParam;//lParam;
             public int ImageIndex;//iImage;
             public int OrderIndex;//iOrder;
             public uint Type;//type;

@@ -34,20 +34,20 @@ namespace VelteLor.Utilities
             // 배경색 채우기 
             if (e.Item.Selected)
             {
-                LinearGradientBrush linGrBrush = new LinearGradientBrush(e.Bounds, Color.FromArgb(128, Color.FromArgb(220, 235, 252)), Color.FromArgb(128, Color.FromArgb(193, 220, 252)), LinearGradientMode.Vertical);
-
-                g.FillRectangle(linGrBrush, e.Bounds.X, e.Bounds.Y, e.Bounds.Width, e.Bounds.Height);
+                using (LinearGradientBrush linGrBrush = new LinearGradientBrush(e.Bounds, Color.FromArgb(128, Color.FromArgb(220, 235, 252)), Color.FromArgb(128, Color.FromArgb(193, 220, 252)), LinearGradientMode.Vertical))
+                    g.FillRectangle(linGrBrush, e.Bounds.X, e.Bounds.Y, e.Bounds.Width, e.Bounds.Height);
             }
 
             // Icon이 있다면 Icon가로 만큼 offset 
             int iconOffset = 0;
-            if ((SmallImageList != null) && (e.Item.ImageIndex >= 0))
+            // The icon belongs to the item, so only the first column draws it.
+            if ((SmallImageList != null) && (e.Item.ImageIndex >= 0) && (e.ColumnIndex == 0))
             {
                 var img = SmallImageList.Images[e.Item.ImageIndex];
                 iconOffset = img.Size.Width;
-                // The icon is always drawn at 16x16, but the text offset uses the image's real
-                // width.
-                e.Graphics.DrawImage(img, e.Bounds.X, e.Bounds.Y + img.Height / 2, 16, 16);
+                // The icon is always drawn at 16x16, centred in the row, but the text offset uses
+                // the image's real width.
+                e.Graphics.DrawImage(img, e.Bounds.X, e.Bounds.Y + (e.Bounds.Height - 16) / 2, 16, 16);
                 img.Dispose();
             }
 
