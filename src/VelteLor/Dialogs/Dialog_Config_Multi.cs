@@ -63,6 +63,8 @@ namespace VelteLor.Dialogs
             Send_LED_OFF();
 
             base.OnClosing(e);
+            // The socket is released once the close goes ahead.
+            if (!e.Cancel) _wrapper.CloseSocket(_socket);
         }
 
         /// <summary>
