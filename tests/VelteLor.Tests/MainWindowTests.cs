@@ -878,7 +878,7 @@ namespace VelteLor.Tests
                     // A 16-pixel icon in a 20-pixel row: rows 2 to 17.
                     Assert.True(Red(8, 2) && Red(8, 17));
                     Assert.False(Red(8, 1) || Red(8, 18));
-                    Assert.False(Enumerable.Range(100, 20).Any(x => Red(x, 10)));
+                    Assert.DoesNotContain(Enumerable.Range(100, 20), x => Red(x, 10));
                 }
             });
         }
