@@ -1038,7 +1038,7 @@ namespace Garlatix.Landerex
             {
                 // The window is created on the constructing thread, and its messages are handled
                 // only while that thread pumps messages.
-                _messageForm = new MessageForm(this, (int) ReceiveId, (int) EventId);
+                _messageForm = new MessageForm(this, ReceiveId, EventId);
                 _messageForm.LanderexReceived += new LanderexReceiveEventHandler(OnReceived);
                 _messageForm.LanderexEvent += new LanderexLibraryEventHandler(OnNotificated); //イベント通知も受ける
                 // Without the default window, hwnd stays zero and replies reach only the windows
@@ -1089,7 +1089,7 @@ namespace Garlatix.Landerex
         /// <returns></returns>
         public LanderexSocket CreateSocket(bool isTcp)
         {
-            var form = new MessageForm(this, (int) ReceiveId, (int) EventId);
+            var form = new MessageForm(this, ReceiveId, EventId);
             // The type byte is 1 for TCP and 0 otherwise. Each socket gets its own hidden window,
             // so replies for it arrive through that window.
             var ptrSocket = LanderexWrapper.LanderexSocketOpen((byte) (isTcp ? 1 : 0), form.Handle, ReceiveId, EventId);
