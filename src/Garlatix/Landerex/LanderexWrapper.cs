@@ -1804,7 +1804,7 @@ namespace Garlatix.Landerex
 
                 switch (tagsNo)
                 {
-                    case 0x101202: //StationInformation(S)
+                    case TagsId.System.Info.MachineInfo: //StationInformation(S)
                         // Fields whose use flag is 0 are passed as null, and unset strings come
                         // through as null from CharToString.
                         return AnalyzeGetData<LanderexSysInfoMac>(stResponse, (sysInfo) =>
@@ -1867,7 +1867,7 @@ namespace Garlatix.Landerex
                                                                                                                           .
                                                                                                                           szCountryCode));
                                                                                });
-                    case 0x208401: //DipswitchGetBitResponse
+                    case TagsId.IF.DIPSW.BasicStatus: //DipswitchGetBitResponse
                         return AnalyzeGetData<LanderexIfDipBst>(stResponse, (ifDipSt) =>
                                                                          {
                                                                              // Both the bit count and the bit array depend on
@@ -1897,7 +1897,7 @@ namespace Garlatix.Landerex
                                                                                                                      aBitValue
                                                                                                                : null);
                                                                          });
-                    case 0xE02401: //StationConnectionStatus
+                    case TagsId.OEM.Belvovia.ConnectStatus: //StationConnectionStatus
                         return AnalyzeGetData<LanderexMrtConnSt>(stResponse, (mrtCn) =>
                                                                           {
                                                                               return new LanderexTagMrtConnectStatus(tagsId,
@@ -1936,10 +1936,10 @@ namespace Garlatix.Landerex
                         // example, 0x101A02 & 0xE00 gives 0xA00 (context list), and 0x101C05 &
                         // 0xE00 gives 0xC00 (common config). Any other category returns null, so
                         // the caller keeps the raw bytes.
-                        var categoryId = tagsNo & 0xE00;
+                        var categoryId = tagsNo & TagsId.FilterMask;
                         switch (categoryId)
                         {
-                            case 0xA00:
+                            case TagsId.FilterCtx:
                                 return AnalyzeGetData<LanderexCommonContext>(stResponse, (stCtx) =>
                                                                                           {
                                                                                               var contextList =
@@ -2319,7 +2319,7 @@ namespace Garlatix.Landerex
                                                                                                       (tagsId, tagData,
                                                                                                        contextList);
                                                                                           });
-                            case 0xC00: //CommonConfig
+                            case TagsId.FilterCfg: //CommonConfig
                                 return AnalyzeGetData<LanderexCommonConfig>(stResponse, (stCfg) =>
                                                                                          {
                                                                                              var configList = new List<LanderexConfigData>();
