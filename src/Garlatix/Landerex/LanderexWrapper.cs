@@ -1049,8 +1049,7 @@ namespace Garlatix.Landerex
             // Holds the 6-byte host ID passed to the library at initialization.
             IntPtr hostId = Marshal.AllocHGlobal(Marshal.SizeOf(typeof (byte))*6);
             Marshal.Copy(addr, 0, hostId, 6);
-            var module = Assembly.GetEntryAssembly().GetModules();
-            this._hInstance = Marshal.GetHINSTANCE(module[0]);
+            this._hInstance = Marshal.GetHINSTANCE(Assembly.GetEntryAssembly().GetModules()[0]);
 
             // On failure this exception is caught in Instance or InstanceEx, which then return
             // null.
@@ -1665,9 +1664,8 @@ namespace Garlatix.Landerex
                                         conf.Add(data);
                                     }
                                 }
-                                var d = new LanderexSetResponseData(new LanderexTagsId(setResponse.stTagsId.dwTagsData),
-                                                                 setResponse.wTagsErrCode, conf);
-                                datas.Add(d);
+                                datas.Add(new LanderexSetResponseData(new LanderexTagsId(setResponse.stTagsId.dwTagsData),
+                                                                 setResponse.wTagsErrCode, conf));
                             }
                             ret = new LanderexAuthResponse(datas, stData.dwOption);
                         }
