@@ -1763,13 +1763,13 @@ namespace Garlatix.Landerex
             /// <param name="m"></param>
             protected override void WndProc(ref Message m)
             {
-                // メッセージがSxsmp.dllからの送受信通知であるか判定
+                // メッセージがLanderex.dllからの送受信通知であるか判定
                 if (m.Msg == _receiveId)
                 {
                     OnReceived(m);
                     return;
                 }
-                // メッセージがSxsmp.dllでのイベント通知であるか判定
+                // メッセージがLanderex.dllでのイベント通知であるか判定
                 if (this._eventId != 0 && m.Msg == _eventId)
                 {
                     OnNotificated(m);
