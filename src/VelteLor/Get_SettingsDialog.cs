@@ -83,7 +83,7 @@ namespace VelteLor
                         {
                             Analyze_Conf_Tag(tags);
                         }
-                        if(tags.TagData is SxsmptagCommonContext)
+                        if(tags.TagData is LanderexTagCommonContext)
                         {
                             Analyze_Context_Tag(tags);
                         }
@@ -95,7 +95,7 @@ namespace VelteLor
             }
             void Analyze_Context_Tag(LanderexGetData tags)
             {
-                SxsmptagCommonContext tag = (SxsmptagCommonContext)tags.TagData;
+                LanderexTagCommonContext tag = (LanderexTagCommonContext)tags.TagData;
           
                 LanderexListContextData lctxt;
 

@@ -34,7 +34,7 @@ namespace VelteLor.Tests
         static LanderexGetData ListContext(params LanderexListContextData[] lists)
         {
             var id = new LanderexTagsId(0x202A01u, 0x20);
-            return new LanderexGetData(id, 0, 0, new SxsmptagCommonContext(id, new byte[0], lists));
+            return new LanderexGetData(id, 0, 0, new LanderexTagCommonContext(id, new byte[0], lists));
         }
 
         static LanderexListContextData List(uint confId, params string[] items)

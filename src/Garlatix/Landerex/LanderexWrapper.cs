@@ -2315,7 +2315,7 @@ namespace Garlatix.Landerex
                                                                                                   }
                                                                                               }
                                                                                               return
-                                                                                                  new SxsmptagCommonContext
+                                                                                                  new LanderexTagCommonContext
                                                                                                       (tagsId, tagData,
                                                                                                        contextList);
                                                                                           });

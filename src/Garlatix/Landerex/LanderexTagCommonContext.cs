@@ -5,7 +5,7 @@ namespace Garlatix.Landerex
     /// <summary>
     /// LandeRex_TAGS_COMMON_CONTEXT tag
     /// </summary>
-    public class SxsmptagCommonContext : LanderexTagBase
+    public class LanderexTagCommonContext : LanderexTagBase
     {
         /// <summary>
         /// Context data list
@@ -26,7 +26,7 @@ namespace Garlatix.Landerex
         /// <param name="tagsId">Tags ID</param>
         /// <param name="data">Raw data</param>
         /// <param name="contextList">Context data list</param>
-        public SxsmptagCommonContext(LanderexTagsId tagsId, byte[] data, IEnumerable<LanderexContextData> contextList)
+        public LanderexTagCommonContext(LanderexTagsId tagsId, byte[] data, IEnumerable<LanderexContextData> contextList)
             : base(tagsId, data)
         {
             // The list is always created, so a null input yields an empty ContextList rather than
