@@ -229,8 +229,7 @@ namespace Garlatix.Landerex
         {
             // The TLV layout is a 6-byte ConfId, then a 2-byte big-endian length, then the data;
             // for example a 4-byte int gives 12 bytes.
-            int dataId = 8 + this.DataLength;
-            byte[] binaryData = new byte[dataId];
+            byte[] binaryData = new byte[8 + this.DataLength];
             int idx = 0;
 
             // TLVのIDの書き込み
