@@ -248,15 +248,15 @@ namespace Garlatix.Landerex
                 {
                     if (_data.Length == 2)
                     {
-                        var v1 = BitConverter.ToInt16(_data, 0);
-                        var v2 = BitConverter.GetBytes(IPAddress.HostToNetworkOrder(v1));
-                        Array.Copy(v2, 0, binaryData, idx, 2);
+                        var value = BitConverter.ToInt16(_data, 0);
+                        var networkBytes = BitConverter.GetBytes(IPAddress.HostToNetworkOrder(value));
+                        Array.Copy(networkBytes, 0, binaryData, idx, 2);
                     }
                     else if (_data.Length == 4)
                     {
-                        var v4 = BitConverter.ToInt32(_data, 0);
-                        var v5 = BitConverter.GetBytes(IPAddress.HostToNetworkOrder(v4));
-                        Array.Copy(v5, 0, binaryData, idx, 4);
+                        var value = BitConverter.ToInt32(_data, 0);
+                        var networkBytes = BitConverter.GetBytes(IPAddress.HostToNetworkOrder(value));
+                        Array.Copy(networkBytes, 0, binaryData, idx, 4);
                     }
                 }
                 else
