@@ -73,10 +73,9 @@ namespace Garlatix.Landerex
         {
             List<Byte> binary = new List<Byte>();
 
-            UInt32 dataNum = (UInt32)_configList.Count;
             // The count is sent as a big-endian 4-byte value; BitConverter alone would follow host
             // order.
-            byte[] configNum = BitConverter.GetBytes(IPAddress.HostToNetworkOrder((int)dataNum));
+            byte[] configNum = BitConverter.GetBytes(IPAddress.HostToNetworkOrder(_configList.Count));
             binary.AddRange(configNum);
 
             for (UInt32 i = 0; i < _configList.Count; i++)
