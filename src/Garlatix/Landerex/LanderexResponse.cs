@@ -369,7 +369,7 @@ namespace Garlatix.Landerex
                 // ResponseMask itself is kept as it is.
                 if ((byte)Command > (byte)LanderexDefines.Command.ResponseMask)
                 {
-                    return (LanderexDefines.Command)(byte)(Command - LanderexDefines.Command.ResponseMask);
+                    return (LanderexDefines.Command)(Command - LanderexDefines.Command.ResponseMask);
                 }
                 else
                 {
