@@ -33,7 +33,7 @@ namespace Garlatix.Landerex
         {
             Response = response;
             // Command(bit4) is 0.
-            Command = (LanderexDefines.Command)((byte)response.Command & ~0x10);
+            Command = (LanderexDefines.Command)((byte)response.Command & ~(byte)LanderexDefines.Command.ResponseMask);
         }
     }
 }
