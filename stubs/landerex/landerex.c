@@ -221,7 +221,7 @@ static int parse_item(Device *d, int ctx, char *rest)
         if (sscanf(v, "%li %li", &x, &y) != 2) return 0;
         it->type = type[0] == 'n' ? CT_NUMBER : type[0] == 's' ? CT_STRING : CT_PASSWORD;
         if (it->type == CT_NUMBER) { memcpy(it->data, &(int32_t){(int32_t)x}, 4); memcpy(it->data + 4, &(int32_t){(int32_t)y}, 4); }
-        else { uint16_t a = (uint16_t)x, c = (uint16_t)y; memcpy(it->data, &a, 2); memcpy(it->data + 2, &c, 2); }
+        else { uint16_t mn = (uint16_t)x, mx = (uint16_t)y; memcpy(it->data, &mn, 2); memcpy(it->data + 2, &mx, 2); }
         it->len = 8;
     } else if (!strcmp(type, "enum")) {
         uint64_t m = strtoull(v, NULL, 0); it->type = CT_ENUM; memcpy(it->data, &m, 8); it->len = 8;
