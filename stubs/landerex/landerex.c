@@ -814,8 +814,8 @@ EXPORT int32_t LanderexAnalyzeGetResponse(const TagsData *resp, void *out)
         ContextData *c = (ContextData *)l->list + k;
         confid_bytes(it.id, c->confId); c->type = it.type;
         if (it.type == CT_LIST) {
-            void *pl = data; c->len = it.len + 2;
-            memcpy(c->u, &it.cnt, 2); memcpy(c->u + 2, &pl, sizeof pl);   /* pList stays until Free */
+            c->len = it.len + 2;
+            memcpy(c->u, &it.cnt, 2); memcpy(c->u + 2, &data, sizeof data);   /* pList stays until Free */
         } else {
             c->len = it.len;
             if (data) memcpy(c->u, data, it.len < 8 ? it.len : 8);   /* min/max, lengths or mask */
