@@ -2313,7 +2313,7 @@ namespace Garlatix.Landerex
                                                                                                   }
                                                                                               }
                                                                                               return
-                                                                                                  new SxsmptagCommonContext
+                                                                                                  new LanderexTagCommonContext
                                                                                                       (tagsId, tagData,
                                                                                                        contextList);
                                                                                           });
