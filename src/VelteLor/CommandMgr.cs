@@ -61,11 +61,11 @@ namespace VelteLor
             /// The arguments are kept in fields for the pool thread, so a second call made before
             /// the first run finishes would replace the list and socket that run is using.
             /// </summary>
-            public void SendCommand_Auth(NodeInfo[] nodeList, LanderexSocket socket, bool ignoreFalse, bool isTcp)
+            public void SendCommand_Auth(NodeInfo[] nodeList, LanderexSocket socket, bool ignoreFail, bool isTcp)
             {
                 _targetList_Auth = nodeList;
                 _socket_Auth = socket;
-                _ignoreFail_Auth = ignoreFalse;
+                _ignoreFail_Auth = ignoreFail;
                 _isTcp = isTcp;
                 ThreadPool.QueueUserWorkItem(new WaitCallback(SendCommand_Auth));
             }
