@@ -74,15 +74,15 @@ namespace VelteLor.Utilities
             // The model length is a big-endian 16-bit value at bytes 6 and 7; the model string
             // begins at byte 8.
             Int32 nModelLen = (buff[pos++] << 8) + buff[pos++];
-            Int32 nVersionLen = pos + nModelLen;
+            Int32 nVersionPos = pos + nModelLen;
             // The version length is a big-endian 16-bit value right after the model string, and
             // the version text follows it.
-            Int32 nNextPos = (buff[nVersionLen++] << 8) + buff[nVersionLen++];
+            Int32 nVersionLen = (buff[nVersionPos++] << 8) + buff[nVersionPos++];
 
             //文字列エンコードはアスキー文字とし
             //Unicodeサポートはしない
             this.modelName = Encoding.ASCII.GetString(buff, pos, nModelLen);
-            this.versionString = Encoding.ASCII.GetString(buff, nVersionLen, nNextPos);
+            this.versionString = Encoding.ASCII.GetString(buff, nVersionPos, nVersionLen);
             // Only this exact model name, compared case-sensitively, is accepted; any other model
             // leaves IsValidData false.
             if (String.Compare(this.modelName, "AP-415AN") != 0)
