@@ -80,7 +80,7 @@ namespace VelteLor.Tests
             var mask = IPAddressV4.Parse("255.255.255.0");
 
             Assert.Equal("192.168.1.255", ip.GetBroadcastAddress(mask).ToString());
-            Assert.Equal("192.168.1.0", ip.GetHostAddress(mask).ToString());
+            Assert.Equal("192.168.1.0", ip.GetNetworkAddress(mask).ToString());
             Assert.Equal(0x7FFFFFFFu, IPAddressV4.Parse("127.0.0.2").GetBroadcastAddress(IPAddressV4.Parse("255.0.0.0")).Address);
 
             Assert.True(ip.IsInNetwork(IPAddressV4.Parse("192.168.1.200"), mask));

@@ -219,7 +219,7 @@ namespace VelteLor.Utilities
         /// </summary>
         /// <param name="subnetmask"></param>
         /// <returns></returns>
-        public IPAddressV4 GetHostAddress(IPAddressV4 subnetmask)
+        public IPAddressV4 GetNetworkAddress(IPAddressV4 subnetmask)
         {
             return new IPAddressV4(this.myIpAddr & subnetmask.myIpAddr);
         }
