@@ -100,13 +100,13 @@ namespace VelteLor.Utilities
             Char[] sep = { '.' };
             // The format check has already guaranteed exactly four numeric parts, so the
             // conversions below cannot fail.
-            String[] tmp = s.Split(sep, 4);
+            String[] octets = s.Split(sep, 4);
 
             uint n = 0;
             uint t = 0;
             for (int i = 0; i <= 3; ++i)
             {
-                t = Convert.ToUInt32(tmp[i]);
+                t = Convert.ToUInt32(octets[i]);
                 // Shifting before adding leaves the first octet in the top byte after four passes.
                 n <<= 8;
                 n += t;
