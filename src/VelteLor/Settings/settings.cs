@@ -157,9 +157,9 @@ namespace VelteLor.Settings
             {
                 ms = new MemoryStream();
 
-                XmlSerializer b = new XmlSerializer(typeof(AppSettings));
+                XmlSerializer serializer = new XmlSerializer(typeof(AppSettings));
 
-                b.Serialize(ms, settings);
+                serializer.Serialize(ms, settings);
 
                 // Writing under LocalMachine usually needs administrator rights; without them this
                 // throws, and the error is only shown in a message box, so the caller is never
@@ -203,7 +203,7 @@ namespace VelteLor.Settings
 
             try
             {
-                XmlSerializer b = new XmlSerializer(typeof(AppSettings));
+                XmlSerializer serializer = new XmlSerializer(typeof(AppSettings));
 
                 //レジストリキーを開く
                 reg = Registry.LocalMachine.OpenSubKey(KEYNAME, false);
@@ -221,7 +221,7 @@ namespace VelteLor.Settings
 
                 using (XmlReader reader = XmlReader.Create(ms, CreateReaderSettings()))
                 {
-                    settings = (AppSettings)b.Deserialize(reader);
+                    settings = (AppSettings)serializer.Deserialize(reader);
                 }
                 ms.Close();
 
@@ -255,9 +255,9 @@ namespace VelteLor.Settings
             {
                 ms = new MemoryStream();
 
-                XmlSerializer b = new XmlSerializer(typeof(WindowSettings));
+                XmlSerializer serializer = new XmlSerializer(typeof(WindowSettings));
 
-                b.Serialize(ms, settings);
+                serializer.Serialize(ms, settings);
 
                 reg = Registry.CurrentUser.CreateSubKey(KEYNAME);
 
@@ -294,7 +294,7 @@ namespace VelteLor.Settings
 
             try
             {
-                XmlSerializer b = new XmlSerializer(typeof(WindowSettings));
+                XmlSerializer serializer = new XmlSerializer(typeof(WindowSettings));
 
                 //レジストリキーを開く
                 reg = Registry.CurrentUser.OpenSubKey(KEYNAME, false);
@@ -311,7 +311,7 @@ namespace VelteLor.Settings
 
                 using (XmlReader reader = XmlReader.Create(ms, CreateReaderSettings()))
                 {
-                    settings = (WindowSettings)b.Deserialize(reader);
+                    settings = (WindowSettings)serializer.Deserialize(reader);
                 }
                 ms.Close();
 
