@@ -61,8 +61,7 @@ namespace VelteLor
                 tag = new LanderexDefines.TimeSet();
                 LanderexDefines.TimeSet time = new LanderexDefines.TimeSet();
 
-                // The option value is passed as a raw number cast to CommandOption.
-                _wrapper.GetCommand(_socket, _targetNode.IPAddr.Address, 0, tag, time, _request, (CommandOption)16);
+                _wrapper.GetCommand(_socket, _targetNode.IPAddr.Address, 0, tag, time, _request, CommandOption.EncryptRes);
             }
             private void _socket_Received(object sender, LanderexReceiveEventArgs args)
             {
