@@ -57,11 +57,11 @@ namespace VelteLor
             {
                 _status = Process_Status.Running;
                 Console.WriteLine("Get_Settings Start");
-                LanderexDefines.TimeSet tag;
-                tag = new LanderexDefines.TimeSet();
-                LanderexDefines.TimeSet time = new LanderexDefines.TimeSet();
+                LanderexDefines.TimeSet initTime;
+                initTime = new LanderexDefines.TimeSet();
+                LanderexDefines.TimeSet interval = new LanderexDefines.TimeSet();
 
-                _wrapper.GetCommand(_socket, _targetNode.IPAddr.Address, 0, tag, time, _request, CommandOption.EncryptRes);
+                _wrapper.GetCommand(_socket, _targetNode.IPAddr.Address, 0, initTime, interval, _request, CommandOption.EncryptRes);
             }
             private void _socket_Received(object sender, LanderexReceiveEventArgs args)
             {
