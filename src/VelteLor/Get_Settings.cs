@@ -107,9 +107,7 @@ namespace VelteLor
                                 lctxt = (LanderexListContextData)ctxt;
                                 // Context tags are dispatched by the tag ID, while the per-item ID
                                 // is handled inside the callee.
-                                uint catid = tags.TagsId.TagsId;
-
-                                switch (catid)
+                                switch (tags.TagsId.TagsId)
                                 {
                                     case 0x202A01: // IF_HAL
                                         AnalyzeCtx_IF_HAL(lctxt);
