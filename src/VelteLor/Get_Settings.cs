@@ -109,7 +109,7 @@ namespace VelteLor
                                 // is handled inside the callee.
                                 switch (tags.TagsId.TagsId)
                                 {
-                                    case 0x202A01: // IF_HAL
+                                    case TagsId.IF.HAL.Context: // IF_HAL
                                         AnalyzeCtx_IF_HAL(lctxt);
                                         break;
                     
@@ -166,28 +166,28 @@ namespace VelteLor
                     // example 65793) means different settings under different tags.
                     switch (tags.TagsId.TagsId)
                     {
-                        case 0x103C01: // Syste Info
+                        case TagsId.System.Config.BaseCfg: // Syste Info
                         AnalyzeConf_System_Info(conf);
 
                         break;
-                        case 0x202C01: // IF_HAL
+                        case TagsId.IF.HAL.Config: // IF_HAL
                         AnalyzeConf_IF_HAL(conf);
 
                         break;
-                        case 0x203C01: // IF_VAP
+                        case TagsId.IF.VAP.Config: // IF_VAP
                         AnalyzeConf_IF_VAP(conf);
 
                         break;
-                        case 0x302C01:
+                        case TagsId.Net.IP.Config:
                         AnalyzeConf_Net_IP(conf);
                         break;
-                        case 0xE02C02:
+                        case TagsId.OEM.Belvovia.WirelessCfg:
                         AnalyzeConf_OEM_Belvovia_Wireless(conf);
                         break;
-                        case 0xE02C01:
+                        case TagsId.OEM.Belvovia.SystemCfg:
                         AnalyzeConf_OEM_Belvovia_System(conf);
                         break;
-                        case 0x203C02:
+                        case TagsId.IF.VAP.SecurityCfg:
                         Analyze_IF_HAL_Security(conf);
                         break;
 
