@@ -133,22 +133,22 @@ namespace VelteLor
 
                 switch (data.ConfId.ConfId)
                 {
-                    case 132609://Wireless 2.4GHz Channel
+                    case ConfID.IF.HAL.Config.UseChannel24://Wireless 2.4GHz Channel
                         {
                             _configRange.ChannelList_24 = data.ListData.ToArray();
                             break;
                         }
-                    case 132865://Wireless 5GHz Channel
+                    case ConfID.IF.HAL.Config.UseChannel5://Wireless 5GHz Channel
                         {
                             _configRange.ChannelList_5 = data.ListData.ToArray();
                             break;
                         }
-                    case 132097://W53
+                    case ConfID.IF.HAL.Config.DfsChannelW53://W53
                         {
                             _configRange.ChannelList_W53 = data.ListData.ToArray();
                             break;
                         }
-                    case 132353://W56
+                    case ConfID.IF.HAL.Config.DfsChannelW56://W56
                         {
                             _configRange.ChannelList_W56 = data.ListData.ToArray();
                             break;
@@ -199,12 +199,12 @@ namespace VelteLor
             {
                 switch (confData.ConfId.ConfId)
                 {
-                    case 65793://Hostname
+                    case ConfID.System.Config.HostName://Hostname
                         {	//-IF_?=TAGID_BASIC_SETTING
                             _configStatus.HostName = Convert_ByteArraytoString(confData.Data);
                             break;
                         }
-                    case 131329://ToolPassword
+                    case ConfID.System.Config.Password://ToolPassword
                         {	//-IF_?=TAGID_BASIC_SETTING
                             _configStatus.ToolPassword = Convert_ByteArraytoString(confData.Data);
                             break;
@@ -217,13 +217,13 @@ namespace VelteLor
             {
                 switch (confData.ConfId.ConfId)
                 {
-                    case 65793://DHCP
+                    case ConfID.Net.IP.Config.DhcpClient://DHCP
                         {	//IF_HAL_?=CATID_TCPIP_SETTING
                             // A zero byte means DHCP is on; any nonzero value means off.
                             _configStatus.DHCP = confData.Data[0] != 0 ? false : true;
                             break;
                         }
-                    case 66049://IP
+                    case ConfID.Net.IP.Config.IpAddress://IP
                         {	//IF_HAL_?=CATID_TCPIP_SETTING
                             // The bytes are read big-endian, so 0xC0 0xA8 0x00 0x01 becomes
                             // 0xC0A80001.
@@ -231,14 +231,14 @@ namespace VelteLor
                             _configStatus.IPAddress = new IPAddressV4(val);
                             break;
                         }
-                    case 66305://SubMask
+                    case ConfID.Net.IP.Config.NetMask://SubMask
                         {	//IF_HAL_?=CATID_TCPIP_SETTING
                             UInt32 val = (UInt32)Convert_ByteArraytoInt(confData.Data);
                             _configStatus.SubnetMask = new IPAddressV4(val);
                             break;
 
                         }
-                    case 66561://Gateway
+                    case ConfID.Net.IP.Config.Gateway://Gateway
                         {	//IF_HAL_?=CATID_TCPIP_SETTING
                             UInt32 val = (UInt32)Convert_ByteArraytoInt(confData.Data);
                             _configStatus.DefaultGateway = new IPAddressV4(val);
@@ -252,7 +252,7 @@ namespace VelteLor
                 switch (confData.ConfId.ConfId)
                 {
 
-                    case 66049://Mode
+                    case ConfID.IF.HAL.Config.WirelessMode://Mode
                         {	//IF_HAL_?=TAGID_IF_WIRELESS_SETTING
                             Wireless_Mode wmode = (Wireless_Mode)Convert_ByteArraytoInt(confData.Data);
                             // A reported 11G mode is shown as 11NA; every other mode is kept as
@@ -260,35 +260,35 @@ namespace VelteLor
                             _configStatus.WirelessMode = wmode == Wireless_Mode._11G ? Wireless_Mode._11NA : wmode;
                             break;
                         }
-                    case 131585://ChannelBand
+                    case ConfID.IF.HAL.Config.ChannelWidth://ChannelBand
                         {	//IF_HAL_?=TAGID_IF_WIRELESS_SETTING
                             // Any nonzero value is collapsed to 1, so the band is always one of
                             // the first two ChannelBand values.
                             _configStatus.ChannelBand = (ChannelBand)(Convert_ByteArraytoInt(confData.Data) > 0 ? 1 : 0);
                             break;
                         }
-                    case 132609://Ch24
+                    case ConfID.IF.HAL.Config.UseChannel24://Ch24
                         {	//IF_HAL_?=TAGID_IF_WIRELESS_SETTING
                             _configStatus.WirelessChannel24 = Convert_ByteArraytoString(confData.Data);
                             break;
                         }
-                    case 132865:// Ch5
+                    case ConfID.IF.HAL.Config.UseChannel5:// Ch5
                         {	//IF_HAL_?=TAGID_IF_WIRELESS_SETTING
                             _configStatus.WirelessChannel5 = Convert_ByteArraytoString(confData.Data);
                             break;
                         }
-                    case 131841://Ex_Ch
+                    case ConfID.IF.HAL.Config.ExChannel://Ex_Ch
                         {
                             _configStatus.ExChannel = (ExChannel)Convert_ByteArraytoInt(confData.Data);
                             break;
                         }
 
-                    case 132097://W53
+                    case ConfID.IF.HAL.Config.DfsChannelW53://W53
                         {
                             _configStatus.DFSChannel53 = Convert_ByteArraytoString(confData.Data);
                             break;
                         }
-                    case 132353://W56
+                    case ConfID.IF.HAL.Config.DfsChannelW56://W56
                         {
                             _configStatus.DFSChannel56 = Convert_ByteArraytoString(confData.Data);
                             break;
@@ -301,7 +301,7 @@ namespace VelteLor
                 switch (confData.ConfId.ConfId)
                 {
 
-                    case 65793://StealthMode
+                    case ConfID.IF.VAP.Security.Stealth://StealthMode
                         {	//IF_HAL_?=TAGID_IF_WIRELESS_SETTING
                             _configStatus.StealthMode = (StealthMode)Convert_ByteArraytoInt(confData.Data);
                             break;
@@ -312,27 +312,27 @@ namespace VelteLor
             {
                 switch (confData.ConfId.ConfId)
                 {
-                    case 131329://SSID
+                    case ConfID.IF.VAP.Config.SSID://SSID
                         {	//IF_VAP_?=TAGID_VAP_SETTING
                             _configStatus.SSID = Convert_ByteArraytoString(confData.Data);
                             break;
                         }
-                    case 196865://Auth
+                    case ConfID.IF.VAP.Config.NetworkAuth://Auth
                         {	//IF_VAP_?=TAGID_VAP_SECURITY
                             _configStatus.NetworkAuth = (NetworkAuth)Convert_ByteArraytoInt(confData.Data);
                             break;
                         }
-                    case 327937://Encrypt
+                    case ConfID.IF.VAP.Config.WpaEncType://Encrypt
                         {	//IF_VAP_?=TAGID_VAP_SECURITY
                             _configStatus.Encryption = (Encryption)Convert_ByteArraytoInt(confData.Data);
                             break;
                         }
-                    case 328193://Key
+                    case ConfID.IF.VAP.Config.WpaPsk://Key
                         {	//IF_VAP_?=TAGID_VAP_SECURITY
                             _configStatus.EncryptionKey = Convert_ByteArraytoString(confData.Data);
                             break;
                         }
-                    case 328449://UpdateTime
+                    case ConfID.IF.VAP.Config.WpaInterval://UpdateTime
                         {	//IF_VAP_?=TAGID_VAP_SECURITY
                             _configStatus.GroupKeyUpdateInterval = Convert_ByteArraytoInt(confData.Data);
                             break;
@@ -343,17 +343,17 @@ namespace VelteLor
             {
                 switch (confData.ConfId.ConfId)
                 {
-                    case 65793://GroupID
+                    case ConfID.OEM.Belvovia.Wireless.WdsGroupId://GroupID
                         {	//TAGID_BELVOVIA_WIRELESS
                             _configStatus.WDSGroupID = Convert_ByteArraytoString(confData.Data);
                             break;
                         }
-                    case 66049://APCount
+                    case ConfID.OEM.Belvovia.Wireless.MaxHopCount://APCount
                         {	//TAGID_BELVOVIA_WIRELESS
                             _configStatus.HopCount = Convert_ByteArraytoInt(confData.Data);
                             break;
                         }
-                    case 66305://Thrreshold
+                    case ConfID.OEM.Belvovia.Wireless.RssiThreshold://Thrreshold
                         {	//TAGID_BELVOVIA_WIRELESS
                             // Each byte v yields ~(v ^ 0xFF), a negative int; the results are ORed
                             // together. Example: 0xBF gives 0xBF ^ 0xFF = 64, then ~64 = -65.
@@ -365,12 +365,12 @@ namespace VelteLor
 
                             break;
                         }
-                    case 131329://FilteringStart
+                    case ConfID.OEM.Belvovia.Wireless.MCastFilStart://FilteringStart
                         {	//TAGID_BELVOVIA_WIRELESS
                             _configStatus.FilterStartPort = Convert_ByteArraytoInt(confData.Data);
                             break;
                         }
-                    case 131585://FilteringEnd
+                    case ConfID.OEM.Belvovia.Wireless.MCastFilEnd://FilteringEnd
                         {	//TAGID_BELVOVIA_WIRELESS
                             _configStatus.FilterEndPort = Convert_ByteArraytoInt(confData.Data);
                             break;
@@ -381,7 +381,7 @@ namespace VelteLor
             {
                 switch (confData.ConfId.ConfId)
                 {
-                    case 65793: //LEDTime
+                    case ConfID.OEM.Belvovia.System.LedTimeout: //LEDTime
                         {
                             _configStatus.LEDTimeout = Convert_ByteArraytoInt(confData.Data);
                             break;
