@@ -188,7 +188,7 @@ namespace VelteLor
                         AnalyzeConf_OEM_Belvovia_System(conf);
                         break;
                         case TagsId.IF.VAP.SecurityCfg:
-                        Analyze_IF_HAL_Security(conf);
+                        Analyze_IF_VAP_Security(conf);
                         break;
 
 
@@ -296,7 +296,7 @@ namespace VelteLor
 
                 }
             }
-            void Analyze_IF_HAL_Security(LanderexConfigData confData)
+            void Analyze_IF_VAP_Security(LanderexConfigData confData)
             {
                 switch (confData.ConfId.ConfId)
                 {
