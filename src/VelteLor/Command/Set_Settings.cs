@@ -146,121 +146,121 @@ namespace VelteLor.Command
 
 		public static LanderexConfigData Get_ConfData_HostName(string hostName)
 		{
-			LanderexConfId conf = new LanderexConfId(0x010101u, 0);
+			LanderexConfId conf = new LanderexConfId(ConfID.System.Config.HostName, 0);
 			return new LanderexConfigData(conf, Get_StringWithNull(hostName));
 		}
 
 		public static LanderexConfigData Get_ConfData_ToolPassword(string pass)
 		{
-			LanderexConfId conf = new LanderexConfId(0x020101u, 0);
+			LanderexConfId conf = new LanderexConfId(ConfID.System.Config.Password, 0);
 			return new LanderexConfigData(conf, Get_StringWithNull(pass));
 		}
 
 		public static LanderexConfigData Get_ConfData_LedTimeout(int timeOut)
 		{
-			LanderexConfId conf = new LanderexConfId(0x010101u, 0);
+			LanderexConfId conf = new LanderexConfId(ConfID.OEM.Belvovia.System.LedTimeout, 0);
 			return new LanderexConfigData(conf, timeOut);
 		}
 
 		public static LanderexConfigData Get_ConfData_DHCP(bool dhcpEnable)
 		{
-			LanderexConfId conf = new LanderexConfId(0x010101u, 0);
+			LanderexConfId conf = new LanderexConfId(ConfID.Net.IP.Config.DhcpClient, 0);
 			// The value is inverted: true is sent as 0 and false as 1.
 			return new LanderexConfigData(conf, (dhcpEnable) ? 0 : 1);
 		}
 
 		public static LanderexConfigData Get_ConfData_IPAddr(uint ip)
 		{
-			LanderexConfId conf = new LanderexConfId(0x010201u, 0);
+			LanderexConfId conf = new LanderexConfId(ConfID.Net.IP.Config.IpAddress, 0);
 			return new LanderexConfigData(conf, Get_ArrayFromUint(ip));
 		}
 
 		public static LanderexConfigData Get_ConfData_Netmask(uint netmask)
 		{
-			LanderexConfId conf = new LanderexConfId(0x010301u, 0);
+			LanderexConfId conf = new LanderexConfId(ConfID.Net.IP.Config.NetMask, 0);
 			return new LanderexConfigData(conf, Get_ArrayFromUint(netmask));
 		}
 
 		public static LanderexConfigData Get_ConfData_Gateway(uint gateway)
 		{
-			LanderexConfId conf = new LanderexConfId(0x010401u, 0);
+			LanderexConfId conf = new LanderexConfId(ConfID.Net.IP.Config.Gateway, 0);
 			return new LanderexConfigData(conf, Get_ArrayFromUint(gateway));
 		}
 
 
 		public static LanderexConfigData Get_ConfData_WirelessMode(int wMode)
 		{
-			LanderexConfId conf = new LanderexConfId(0x010201u, 0);
+			LanderexConfId conf = new LanderexConfId(ConfID.IF.HAL.Config.WirelessMode, 0);
 			return new LanderexConfigData(conf, wMode);
 		}
 
 		public static LanderexConfigData Get_ConfData_ChannelWidth(int cWidth)
 		{
-			LanderexConfId conf = new LanderexConfId(0x020201u, 0);
+			LanderexConfId conf = new LanderexConfId(ConfID.IF.HAL.Config.ChannelWidth, 0);
 			return new LanderexConfigData(conf, cWidth);
 		}
 
 		public static LanderexConfigData Get_ConfData_ExChannel(int exChannel)
 		{
-			LanderexConfId conf = new LanderexConfId(0x020301u, 0);
+			LanderexConfId conf = new LanderexConfId(ConfID.IF.HAL.Config.ExChannel, 0);
 			return new LanderexConfigData(conf, exChannel);
 		}
 
 		public static LanderexConfigData Get_ConfData_Channel24(string channel)
 		{
-			LanderexConfId conf = new LanderexConfId(0x020601u, 0);
+			LanderexConfId conf = new LanderexConfId(ConfID.IF.HAL.Config.UseChannel24, 0);
 			return new LanderexConfigData(conf, Get_ArrayFromString(channel));
 		}
 
 		public static LanderexConfigData Get_ConfData_Channel5(string channel)
 		{
-			LanderexConfId conf = new LanderexConfId(0x020701u, 0);
+			LanderexConfId conf = new LanderexConfId(ConfID.IF.HAL.Config.UseChannel5, 0);
 			return new LanderexConfigData(conf, Get_ArrayFromString(channel));
 		}
 
 		public static LanderexConfigData Get_ConfData_DFSChannel53(string channel)
 		{
-			LanderexConfId conf = new LanderexConfId(0x020401u, 0);
+			LanderexConfId conf = new LanderexConfId(ConfID.IF.HAL.Config.DfsChannelW53, 0);
 			return new LanderexConfigData(conf, Get_ArrayFromString(channel));
 		}
 		public static LanderexConfigData Get_ConfData_DFSChannel56(string channel)
 		{
-			LanderexConfId conf = new LanderexConfId(0x020501u, 0);
+			LanderexConfId conf = new LanderexConfId(ConfID.IF.HAL.Config.DfsChannelW56, 0);
 			return new LanderexConfigData(conf, Get_ArrayFromString(channel));
 		}
 
 		public static LanderexConfigData Get_ConfData_NetworkAuth(int auth)
 		{
-			LanderexConfId conf = new LanderexConfId(0x030101u, 0);
+			LanderexConfId conf = new LanderexConfId(ConfID.IF.VAP.Config.NetworkAuth, 0);
 			return new LanderexConfigData(conf, auth);
 		}
 
 		public static LanderexConfigData Get_ConfData_SSID(string ssid)
 		{
-			LanderexConfId conf = new LanderexConfId(0x020101u, 0);
+			LanderexConfId conf = new LanderexConfId(ConfID.IF.VAP.Config.SSID, 0);
 			return new LanderexConfigData(conf, Get_StringWithNull(ssid));
 		}
 
 		public static LanderexConfigData Get_ConfData_Encryption(int encType)
 		{
-			LanderexConfId conf = new LanderexConfId(0x050101u, 0);
+			LanderexConfId conf = new LanderexConfId(ConfID.IF.VAP.Config.WpaEncType, 0);
 			return new LanderexConfigData(conf, encType);
 		}
 
 		public static LanderexConfigData Get_ConfData_EncryptionKey(string key)
 		{
-			LanderexConfId conf = new LanderexConfId(0x050201u, 0);
+			LanderexConfId conf = new LanderexConfId(ConfID.IF.VAP.Config.WpaPsk, 0);
 			return new LanderexConfigData(conf, Get_StringWithNull(key));
 		}
 		public static LanderexConfigData Get_ConfData_WpaInterval(int interval)
 		{
-			LanderexConfId conf = new LanderexConfId(0x050301u, 0);
+			LanderexConfId conf = new LanderexConfId(ConfID.IF.VAP.Config.WpaInterval, 0);
 			return new LanderexConfigData(conf, Get_ArrayFromInt(interval));
 		}
 
 		public static LanderexConfigData Get_ConfData_Stealth(bool stealth)
 		{
-			LanderexConfId conf = new LanderexConfId(0x010101u, 0);
+			LanderexConfId conf = new LanderexConfId(ConfID.IF.VAP.Security.Stealth, 0);
 			// The value is inverted: true is sent as 0 and false as 1.
 			return new LanderexConfigData(conf, (stealth) ? 0 : 1);
 		}
@@ -268,31 +268,31 @@ namespace VelteLor.Command
 
 		public static LanderexConfigData Get_ConfData_GroupID(string id)
 		{
-			LanderexConfId conf = new LanderexConfId(0x010101u, 0);
+			LanderexConfId conf = new LanderexConfId(ConfID.OEM.Belvovia.Wireless.WdsGroupId, 0);
 			return new LanderexConfigData(conf, Get_ArrayFromString(id));
 		}
 
 		public static LanderexConfigData Get_ConfData_HopCnt(int count)
 		{
-			LanderexConfId conf = new LanderexConfId(0x010201u, 0);
+			LanderexConfId conf = new LanderexConfId(ConfID.OEM.Belvovia.Wireless.MaxHopCount, 0);
 			return new LanderexConfigData(conf, Get_ArrayFromInt(count));
 		}
 
 		public static LanderexConfigData Get_ConfData_Threshold(int threshold)
 		{
-			LanderexConfId conf = new LanderexConfId(0x010301u, 0);
+			LanderexConfId conf = new LanderexConfId(ConfID.OEM.Belvovia.Wireless.RssiThreshold, 0);
 			return new LanderexConfigData(conf, Get_ArrayFromInt(threshold));
 		}
 
 		public static LanderexConfigData Get_ConfData_StartPort(int port)
 		{
-			LanderexConfId conf = new LanderexConfId(0x020101u, 0);
+			LanderexConfId conf = new LanderexConfId(ConfID.OEM.Belvovia.Wireless.MCastFilStart, 0);
 			return new LanderexConfigData(conf, Get_ArrayFromInt(port));
 		}
 
 		public static LanderexConfigData Get_ConfData_EndPort(int port)
 		{
-			LanderexConfId conf = new LanderexConfId(0x020201u, 0);
+			LanderexConfId conf = new LanderexConfId(ConfID.OEM.Belvovia.Wireless.MCastFilEnd, 0);
 			return new LanderexConfigData(conf, Get_ArrayFromInt(port));
 		}
 
