@@ -74,8 +74,7 @@ namespace VelteLor
                             }
                             _progress = data.Progress;
                             // Truncated, so a progress of 24.9 is reported as 24.
-                            int p = (int)data.Progress;
-                            Update(p);
+                            Update((int)data.Progress);
                         }
 
                         break;
