@@ -72,7 +72,6 @@ namespace VelteLor
         }
         void _socket_Notificated(object sender, LanderexLibraryEventArgs args)
         {
-            LanderexEventData data = args.EventData;
             switch (args.EventCode)
             {
                 case EventCode.TcpConnected:
@@ -94,8 +93,6 @@ namespace VelteLor
             if (args.Command == LanderexDefines.Command.Auth)
             {
                 LanderexResponseData response = args.Response;
-
-                string stMac = string.Join(":", response.HostId.Select(b => b.ToString("X2")).ToArray());
 
                 // Replies whose host MAC does not match the target node are ignored, so Status
                 // stays Running for them.

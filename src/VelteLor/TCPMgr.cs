@@ -84,12 +84,10 @@ namespace VelteLor
             }
             void _socket_Received(object sender, LanderexReceiveEventArgs args)
             {
-                LanderexResponseData response = args.Response;
                 Console.WriteLine("TCP Received");
             }
             void _socket_Notificated(object sender, LanderexLibraryEventArgs args)
             {
-                LanderexEventData data = args.EventData;
                 switch (args.EventCode)
                 {
                     case EventCode.TcpConnected:
