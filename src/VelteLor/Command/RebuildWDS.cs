@@ -40,7 +40,7 @@ namespace VelteLor.Command
 		{
 			Console.WriteLine("WDS Start");
 			this._status = Process_Status.Running;
-			_wrapper.BelvoviaWDSRebuild(_socket, _targetNode.IPAddr.Address, 32, LanderexDefines.CommandOption.None);
+			_wrapper.BelvoviaWDSRebuild(_socket, _targetNode.IPAddr.Address, LanderexDefines.IfIndexHAL, LanderexDefines.CommandOption.None);
 		}
 
 		void _socket_Received(object sender, LanderexReceiveEventArgs args)
