@@ -227,21 +227,18 @@ namespace VelteLor
                         {	//IF_HAL_?=CATID_TCPIP_SETTING
                             // The bytes are read big-endian, so 0xC0 0xA8 0x00 0x01 becomes
                             // 0xC0A80001.
-                            UInt32 val = (UInt32)Convert_ByteArraytoInt(confData.Data);
-                            _configStatus.IPAddress = new IPAddressV4(val);
+                            _configStatus.IPAddress = new IPAddressV4((UInt32)Convert_ByteArraytoInt(confData.Data));
                             break;
                         }
                     case ConfID.Net.IP.Config.NetMask://SubMask
                         {	//IF_HAL_?=CATID_TCPIP_SETTING
-                            UInt32 val = (UInt32)Convert_ByteArraytoInt(confData.Data);
-                            _configStatus.SubnetMask = new IPAddressV4(val);
+                            _configStatus.SubnetMask = new IPAddressV4((UInt32)Convert_ByteArraytoInt(confData.Data));
                             break;
 
                         }
                     case ConfID.Net.IP.Config.Gateway://Gateway
                         {	//IF_HAL_?=CATID_TCPIP_SETTING
-                            UInt32 val = (UInt32)Convert_ByteArraytoInt(confData.Data);
-                            _configStatus.DefaultGateway = new IPAddressV4(val);
+                            _configStatus.DefaultGateway = new IPAddressV4((UInt32)Convert_ByteArraytoInt(confData.Data));
                             break;
                         }
 
