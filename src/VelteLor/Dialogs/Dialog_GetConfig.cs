@@ -223,22 +223,22 @@ namespace VelteLor.Dialogs
 			return new LanderexGetRequest(
 				new List<LanderexTagsId>()
 				{
-					new LanderexTagsId(1063425u, 0),
-					new LanderexTagsId(1063937u, 0),
-					new LanderexTagsId(2107905u, 255),
-					new LanderexTagsId(2108417u, 255),
-					new LanderexTagsId(2112001u, 255),
-					new LanderexTagsId(2112513u, 255),
-					new LanderexTagsId(2112002u, 255),
-					new LanderexTagsId(2112514u, 255),
-					new LanderexTagsId(3156481u, 0),
-					new LanderexTagsId(3156993u, 0),
-					new LanderexTagsId(3168771u, 0),
-					new LanderexTagsId(3169283u, 0),
-					new LanderexTagsId(14690817u, 0),
-					new LanderexTagsId(14691329u, 0),
-					new LanderexTagsId(14690818u, 255),
-					new LanderexTagsId(14691330u, 255),
+					new LanderexTagsId(TagsId.System.Config.BaseCtx, LanderexDefines.IfIndexSystem),
+					new LanderexTagsId(TagsId.System.Config.BaseCfg, LanderexDefines.IfIndexSystem),
+					new LanderexTagsId(TagsId.IF.HAL.Context, LanderexDefines.IfIndexWildcard),
+					new LanderexTagsId(TagsId.IF.HAL.Config, LanderexDefines.IfIndexWildcard),
+					new LanderexTagsId(TagsId.IF.VAP.Context, LanderexDefines.IfIndexWildcard),
+					new LanderexTagsId(TagsId.IF.VAP.Config, LanderexDefines.IfIndexWildcard),
+					new LanderexTagsId(TagsId.IF.VAP.SecurityCtx, LanderexDefines.IfIndexWildcard),
+					new LanderexTagsId(TagsId.IF.VAP.SecurityCfg, LanderexDefines.IfIndexWildcard),
+					new LanderexTagsId(TagsId.Net.IP.Context, LanderexDefines.IfIndexSystem),
+					new LanderexTagsId(TagsId.Net.IP.Config, LanderexDefines.IfIndexSystem),
+					new LanderexTagsId(TagsId.Net.Service.ServerCtx, LanderexDefines.IfIndexSystem),
+					new LanderexTagsId(TagsId.Net.Service.ServerCfg, LanderexDefines.IfIndexSystem),
+					new LanderexTagsId(TagsId.OEM.Belvovia.SystemCtx, LanderexDefines.IfIndexSystem),
+					new LanderexTagsId(TagsId.OEM.Belvovia.SystemCfg, LanderexDefines.IfIndexSystem),
+					new LanderexTagsId(TagsId.OEM.Belvovia.WirelessCtx, LanderexDefines.IfIndexWildcard),
+					new LanderexTagsId(TagsId.OEM.Belvovia.WirelessCfg, LanderexDefines.IfIndexWildcard),
 				});
 		}
 
