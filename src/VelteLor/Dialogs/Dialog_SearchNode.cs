@@ -293,7 +293,7 @@ namespace VelteLor.Dialogs
 				int dipsw = 0;
 				// The bytes are added together, not shifted. A BitCount of 4 reads one byte, since
 				// ceil(4 / 8) is 1.
-				for( int index = 0 ; index < (decimal)Math.Ceiling( (decimal)dipswTagData.BitCount.Value / 8 ) ; index++ )
+				for( int index = 0 ; index < Math.Ceiling( (decimal)dipswTagData.BitCount.Value / 8 ) ; index++ )
 				{
 					dipsw += dipswTagData.BitValue[index];
 				}
@@ -447,7 +447,7 @@ namespace VelteLor.Dialogs
 				{
 					TreeNode node = new TreeNode();
 					node.Text = this.Get_TreeNodeText( tnode );
-					if( tnode.Mode == DeviceMode.AP || tnode.Mode == 0 )
+					if( tnode.Mode == DeviceMode.AP || tnode.Mode == DeviceMode.None )
 					{
 						node.ImageIndex = (int)IconImage.AP_NG;
 					}
