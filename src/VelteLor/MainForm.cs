@@ -437,18 +437,18 @@ namespace VelteLor
 
         private void Set_CSVMenuStatus()
         {
-            bool b = false;
+            bool enabled = false;
 
             if (_nodeInfoList != null && _nodeInfoList.Count > 0)
             {
-                b = true;
+                enabled = true;
             }
 
             // Main
-            outputToCSVToolStripMenuItem.Enabled = b;
+            outputToCSVToolStripMenuItem.Enabled = enabled;
 
             // Context
-            Context_OutputToCSV.Enabled = b;
+            Context_OutputToCSV.Enabled = enabled;
         }
 
         private void Button_Webpage_Click(object sender, EventArgs e)

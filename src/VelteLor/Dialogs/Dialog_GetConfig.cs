@@ -145,11 +145,11 @@ namespace VelteLor.Dialogs
 		void _commandMgr_Auth_CompleteEvent(object sender, EventArgs e)
 		{
 			// キャンセルが発生した場合、呼び出し元にキャンセル結果を返す
-			var counts = _nodeInfoList.Where(list => list.Status == NodeStatus.Canceled);
+			var canceled = _nodeInfoList.Where(list => list.Status == NodeStatus.Canceled);
 			// Cancellation is checked before the auth-failure test because a cancelled node also
 			// fails the AuthComplete test; swapping the order would report None instead of
 			// Canceled.
-			if (counts.Any())
+			if (canceled.Any())
 			{
 				_status = Process_Status.Canceled;
 				Process_Complete();

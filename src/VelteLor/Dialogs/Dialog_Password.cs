@@ -34,14 +34,14 @@ public partial class Dialog_Password : Form
     
     void Save_DefaultPassword()
     {
-        var tmp = RegistryManager.Load_AppSettings();
+        var settings = RegistryManager.Load_AppSettings();
         // With no loaded settings nothing is saved, and OK still reports the password.
-        if(tmp == null) return;
+        if(settings == null) return;
 
         // Only reached when the box is checked, so this always stores true.
-        tmp.UseDefaultPassword = Check_DefaultPassword.Checked;
-        tmp.DefaultPassword = Text_Password.Text;
-        RegistryManager.Write_AppSettings(tmp);
+        settings.UseDefaultPassword = Check_DefaultPassword.Checked;
+        settings.DefaultPassword = Text_Password.Text;
+        RegistryManager.Write_AppSettings(settings);
     }
 
     public event EventHandler<SetPasswordEvent> CompleteEvent;

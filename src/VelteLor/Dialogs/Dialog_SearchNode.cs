@@ -113,10 +113,10 @@ namespace VelteLor.Dialogs
 			{
 				// All bits set is the limited broadcast address 255.255.255.255.
 				this._targetAddressList.Add( UInt32.MaxValue );
-				var tmp = Get_BrodcastAddressList();
-				if( tmp != null && tmp.Count() > 0 )
+				var broadcastAddresses = Get_BrodcastAddressList();
+				if( broadcastAddresses != null && broadcastAddresses.Count() > 0 )
 				{
-					this._targetAddressList.AddRange( tmp );
+					this._targetAddressList.AddRange( broadcastAddresses );
 				}
 			}
 
