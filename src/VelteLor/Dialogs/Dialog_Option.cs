@@ -474,9 +474,8 @@ namespace VelteLor.Dialogs
 
             foreach (ListViewItem item in List_Address.Items)
             {
-                String tempIP = item.Text;
                 // An entry whose text does not parse back is dropped without a message.
-                IPAddressV4 ipAddr = IPAddressV4.Parse(tempIP);
+                IPAddressV4 ipAddr = IPAddressV4.Parse(item.Text);
 
                 if (ipAddr != null)
                 {

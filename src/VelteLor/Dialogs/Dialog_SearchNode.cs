@@ -661,8 +661,7 @@ namespace VelteLor.Dialogs
 
 		private NodeInfo[] GetNodeList_FromHopCnt( int hopCnt )
 		{
-			var resultNodes = _nodeInfoList.Where( list => list.HopCount == hopCnt );
-			return resultNodes.ToArray();
+			return _nodeInfoList.Where( list => list.HopCount == hopCnt ).ToArray();
 		}
 
 		private string Get_TreeNodeText( NodeInfo info )
