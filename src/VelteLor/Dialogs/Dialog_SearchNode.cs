@@ -113,10 +113,10 @@ namespace VelteLor.Dialogs
 			{
 				// All bits set is the limited broadcast address 255.255.255.255.
 				this._targetAddressList.Add( UInt32.MaxValue );
-				var tmp = Get_BrodcastAddressList();
-				if( tmp != null && tmp.Count() > 0 )
+				var broadcastAddresses = Get_BrodcastAddressList();
+				if( broadcastAddresses != null && broadcastAddresses.Count() > 0 )
 				{
-					this._targetAddressList.AddRange( tmp );
+					this._targetAddressList.AddRange( broadcastAddresses );
 				}
 			}
 
@@ -293,7 +293,7 @@ namespace VelteLor.Dialogs
 				int dipsw = 0;
 				// The bytes are added together, not shifted. A BitCount of 4 reads one byte, since
 				// ceil(4 / 8) is 1.
-				for( int index = 0 ; index < (decimal)Math.Ceiling( (decimal)dipswTagData.BitCount.Value / 8 ) ; index++ )
+				for( int index = 0 ; index < Math.Ceiling( (decimal)dipswTagData.BitCount.Value / 8 ) ; index++ )
 				{
 					dipsw += dipswTagData.BitValue[index];
 				}
@@ -447,7 +447,7 @@ namespace VelteLor.Dialogs
 				{
 					TreeNode node = new TreeNode();
 					node.Text = this.Get_TreeNodeText( tnode );
-					if( tnode.Mode == DeviceMode.AP || tnode.Mode == 0 )
+					if( tnode.Mode == DeviceMode.AP || tnode.Mode == DeviceMode.None )
 					{
 						node.ImageIndex = (int)IconImage.AP_NG;
 					}
@@ -661,8 +661,7 @@ namespace VelteLor.Dialogs
 
 		private NodeInfo[] GetNodeList_FromHopCnt( int hopCnt )
 		{
-			var resultNodes = _nodeInfoList.Where( list => list.HopCount == hopCnt );
-			return resultNodes.ToArray();
+			return _nodeInfoList.Where( list => list.HopCount == hopCnt ).ToArray();
 		}
 
 		private string Get_TreeNodeText( NodeInfo info )
