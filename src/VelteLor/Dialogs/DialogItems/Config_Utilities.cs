@@ -63,7 +63,7 @@ namespace VelteLor.Dialogs.DialogItems
                                           {"165",    "0" ,"0"}
                                       };
         /// <summary>
-        /// Columns after the channel are indexed by the CC value, so the column order must match
+        /// Columns after the channel are indexed by the CountryCode value, so the column order must match
         /// that enum; a cell equal to the country code marks the channel as DFS for that country.
         /// </summary>
         public static readonly string[,] DFSChannel = new string[,]{
@@ -216,9 +216,9 @@ namespace VelteLor.Dialogs.DialogItems
         /// </summary>
         public static string[] Get_PrimaryDFSChannelList(string channel, ChannelBand band ,string countryCode)
         {
-            CC cc = Get_CC(countryCode);
-            // Checked before indexing because CC.Unknown is not a table column.
-            if(cc == CC.Unknown){
+            CountryCode cc = Get_CountryCode(countryCode);
+            // Checked before indexing because CountryCode.Unknown is not a table column.
+            if(cc == CountryCode.Unknown){
                 return null;
             }
             List<string> rt_lst = new List<string>();
@@ -270,8 +270,8 @@ namespace VelteLor.Dialogs.DialogItems
         /// </summary>
         public static bool IsDFSChannel(string ch, string countryCode)
         {
-            CC cc = Get_CC(countryCode);
-            if (cc == CC.Unknown)
+            CountryCode cc = Get_CountryCode(countryCode);
+            if (cc == CountryCode.Unknown)
             {
                 return false;
             }
@@ -294,24 +294,24 @@ namespace VelteLor.Dialogs.DialogItems
         /// Codes are case-sensitive; "us" is Unknown. IN and ID resolve to columns that are empty
         /// in both DFS tables, so they match no channel.
         /// </summary>
-        static CC Get_CC(string cc)
+        static CountryCode Get_CountryCode(string cc)
         {
             switch (cc)
             {
                 case "IN":
-                    return CC.IN;
+                    return CountryCode.IN;
                 case "ID":
-                    return CC.ID;
+                    return CountryCode.ID;
                 case "CN":
-                    return CC.CN;
+                    return CountryCode.CN;
                 case "JP":
-                    return CC.JP;
+                    return CountryCode.JP;
                 case "US":
-                    return CC.US;
+                    return CountryCode.US;
                 case "DE":
-                    return CC.DE;
+                    return CountryCode.DE;
                 default:
-                    return CC.Unknown;
+                    return CountryCode.Unknown;
             }
         }
 

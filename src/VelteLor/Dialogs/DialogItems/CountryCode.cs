@@ -9,7 +9,7 @@ namespace VelteLor.Dialogs.DialogItems
     /// Explicit values start at 1, so 0 names no country; Unknown is 99, apart from the listed
     /// codes, so new codes fit in between.
     /// </summary>
-    public enum CC : int
+    public enum CountryCode : int
     {
         /// <summary>
         /// IN(INDIA)
