@@ -148,20 +148,19 @@ namespace VelteLor.Dialogs.DialogItems
                 for (int s = 0; s < Config_Utilities.Channel5.GetLength(0); s++)
                 {
                     string channel = Config_Utilities.Channel5[s, 0];
-                    string upper_channel = Config_Utilities.Channel5[s, 1];
-                    string lower_channel = Config_Utilities.Channel5[s, 2];
+                    string lower_channel = Config_Utilities.Channel5[s, 1];
+                    string upper_channel = Config_Utilities.Channel5[s, 2];
                     if (string.Compare(channel, ch) == 0)
                     {
                         // A lower channel takes the partner above (third column) and an upper
-                        // channel the partner below (second column); the local names read the
-                        // other way round.
+                        // channel the partner below (second column).
                         if (Config_Utilities.LowerChannel.Contains(ch))
                         {
-                            ext40_ch = lower_channel;
+                            ext40_ch = upper_channel;
                         }
                         else if (Config_Utilities.UpperChannel.Contains(ch))
                         {
-                            ext40_ch = upper_channel;
+                            ext40_ch = lower_channel;
                         }
                         // If the channel is in neither pair list, ext40_ch stays empty and matches
                         // only if chList holds an empty string.
