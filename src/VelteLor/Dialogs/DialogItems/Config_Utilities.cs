@@ -334,9 +334,8 @@ namespace VelteLor.Dialogs.DialogItems
 
         public static bool Address_IsBroadcast(IPAddressV4 ip)
         {
-            string zeroIP = "255.255.255.255";
-            IPAddressV4 tmp_zeroIP = IPAddressV4.Parse(zeroIP);
-            if (tmp_zeroIP.Equals(ip))
+            IPAddressV4 broadcastIP = IPAddressV4.Parse("255.255.255.255");
+            if (broadcastIP.Equals(ip))
             {
                 return true;
             }
@@ -348,9 +347,8 @@ namespace VelteLor.Dialogs.DialogItems
         /// </summary>
         public static bool Address_IsAllZero(IPAddressV4 ip)
         {
-            string zeroIP = "0.0.0.0";
-            IPAddressV4 tmp_zeroIP = IPAddressV4.Parse(zeroIP);
-            if (tmp_zeroIP.Equals(ip))
+            IPAddressV4 zeroIP = IPAddressV4.Parse("0.0.0.0");
+            if (zeroIP.Equals(ip))
             {
                 return true;
             }
