@@ -127,7 +127,7 @@ namespace VelteLor.Dialogs
             this.Combo_NetworkAuth.SelectedIndex = (_configStatus.NetworkAuth == NetworkAuth.OPEN) ? 0 : 1;
 
             // WDS
-            this.Combo_GroupID.SelectedIndex = (Int32)Combo_GroupID.FindString(_configStatus.WDSGroupID, 0);
+            this.Combo_GroupID.SelectedIndex = Combo_GroupID.FindString(_configStatus.WDSGroupID, 0);
             if (_configStatus.HopCount < Numeric_HopCnt.Minimum || Numeric_HopCnt.Maximum < _configStatus.HopCount)
             {
                 Numeric_HopCnt.Value = 1;
@@ -559,7 +559,7 @@ namespace VelteLor.Dialogs
             // DFS lists for the new first entry.
             Combo_Channel.Items.Clear();
             Combo_Channel.Items.AddRange(choices);
-            Combo_Channel.SelectedIndex = (Int32)0;
+            Combo_Channel.SelectedIndex = 0;
         }
 
         private void SetConfig_ExChannel()
@@ -638,7 +638,7 @@ namespace VelteLor.Dialogs
             {
                 Combo_DFSChannelW53.Items.Clear();
                 Combo_DFSChannelW53.Items.AddRange(dfsChannels);
-                Combo_DFSChannelW53.SelectedIndex = (Int32)0;
+                Combo_DFSChannelW53.SelectedIndex = 0;
                 Combo_DFSChannelW53.Enabled = true;
                 return;
             }
@@ -647,7 +647,7 @@ namespace VelteLor.Dialogs
             {
                 Combo_DFSChannelW56.Items.Clear();
                 Combo_DFSChannelW56.Items.AddRange(dfsChannels);
-                Combo_DFSChannelW56.SelectedIndex = (Int32)0;
+                Combo_DFSChannelW56.SelectedIndex = 0;
                 Combo_DFSChannelW56.Enabled = true;
                 return;
             }
