@@ -1030,13 +1030,13 @@ namespace VelteLor.Dialogs
             // Every group is always added, whether or not its values changed.
             List<LanderexSetData> dataList = new List<LanderexSetData>();
 
-            dataList.Add(new LanderexSetData(new LanderexTagsId(0x103C01u, 0), GetConfigRequest_General()));
-            dataList.Add(new LanderexSetData(new LanderexTagsId(0xE02C01u, 0), GetConfigRequest_BelvoviaSystem()));
-            dataList.Add(new LanderexSetData(new LanderexTagsId(0x302C01u, 0), GetConfigRequest_TCPIP()));
-            dataList.Add(new LanderexSetData(new LanderexTagsId(0x202C01u, 32), GetConfigRequest_IfHal()));
-            dataList.Add(new LanderexSetData(new LanderexTagsId(0x203C01u, 48), GetConfigRequest_IfVAP()));
-            dataList.Add(new LanderexSetData(new LanderexTagsId(0x203C02u, 48), GetConfigRequest_IfVAPSecurity()));
-            dataList.Add(new LanderexSetData(new LanderexTagsId(0xE02C02u, 32), GetConfigRequest_BelvoviaWireless()));
+            dataList.Add(new LanderexSetData(new LanderexTagsId(TagsId.System.Config.BaseCfg, 0), GetConfigRequest_General()));
+            dataList.Add(new LanderexSetData(new LanderexTagsId(TagsId.OEM.Belvovia.SystemCfg, 0), GetConfigRequest_BelvoviaSystem()));
+            dataList.Add(new LanderexSetData(new LanderexTagsId(TagsId.Net.IP.Config, 0), GetConfigRequest_TCPIP()));
+            dataList.Add(new LanderexSetData(new LanderexTagsId(TagsId.IF.HAL.Config, 32), GetConfigRequest_IfHal()));
+            dataList.Add(new LanderexSetData(new LanderexTagsId(TagsId.IF.VAP.Config, 48), GetConfigRequest_IfVAP()));
+            dataList.Add(new LanderexSetData(new LanderexTagsId(TagsId.IF.VAP.SecurityCfg, 48), GetConfigRequest_IfVAPSecurity()));
+            dataList.Add(new LanderexSetData(new LanderexTagsId(TagsId.OEM.Belvovia.WirelessCfg, 32), GetConfigRequest_BelvoviaWireless()));
             _setRequest = new LanderexSetRequest(dataList);
         }
 
