@@ -784,12 +784,12 @@ namespace VelteLor.Dialogs
             // 11BG, 11NBG, 11A, 11NA.
             switch (Combo_WirelessMode.SelectedIndex)
             {
-                case 0: return 0;
-                case 1: return 2;
-                case 2: return 3;
-                case 3: return 4;
-                case 4: return 5;
-                default: return 5;
+                case 0: return (int)Wireless_Mode._11B;
+                case 1: return (int)Wireless_Mode._11BG;
+                case 2: return (int)Wireless_Mode._11NBG;
+                case 3: return (int)Wireless_Mode._11A;
+                case 4: return (int)Wireless_Mode._11NA;
+                default: return (int)Wireless_Mode._11NA;
             }
         }
 
@@ -801,9 +801,9 @@ namespace VelteLor.Dialogs
         {
             switch (Combo_ChannelBand.SelectedIndex)
             {
-                case 0: return 0;
-                case 1: return 1;
-                default: return 0;
+                case 0: return (int)ChannelBand._20MHz;
+                case 1: return (int)ChannelBand._40MHz;
+                default: return (int)ChannelBand._20MHz;
             }
         }
 
@@ -814,9 +814,9 @@ namespace VelteLor.Dialogs
         {
             switch (Combo_ExChannel.SelectedIndex)
             {
-                case 0: return 0;
-                case 1: return 1;
-                default: return 0;
+                case 0: return (int)ExChannel.Lower;
+                case 1: return (int)ExChannel.Upper;
+                default: return (int)ExChannel.Lower;
             }
         }
 
@@ -842,9 +842,9 @@ namespace VelteLor.Dialogs
             // Index 0 is OpenSystem and returns 0; index 1 is sent as 3.
             switch (Combo_NetworkAuth.SelectedIndex)
             {
-                case 0: return 0;
-                case 1: return 3;
-                default: return 0;
+                case 0: return (int)NetworkAuth.OPEN;
+                case 1: return (int)NetworkAuth.WPA2_PSK;
+                default: return (int)NetworkAuth.OPEN;
             }
         }
 
@@ -857,7 +857,7 @@ namespace VelteLor.Dialogs
             // item.
             switch (Combo_EncryptionMethod.SelectedIndex)
             {
-                default: return 1;
+                default: return (int)Encryption.AES;
             }
         }
 
@@ -1138,7 +1138,7 @@ namespace VelteLor.Dialogs
             }
 
             // OpenSystem 以外の場合
-            if (nwAuth != 0)
+            if (nwAuth != (int)NetworkAuth.OPEN)
             {
                 // Encryption
                 if (CB_EncryptionMethod.Checked)
