@@ -116,7 +116,7 @@ namespace VelteLor.Dialogs
             resources.ApplyResources(this.Text_Gateway_4, "Text_Gateway_4");
             this.Text_Gateway_4.Name = "Text_Gateway_4";
             this.Text_Gateway_4.TextChanged += new System.EventHandler(this.TextBox_DefaultGateway_TextChanged);
-            this.Text_Gateway_4.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.TextBox_KeyDown);
+            this.Text_Gateway_4.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.TextBox_KeyPress);
             // 
             // label14
             // 
@@ -128,7 +128,7 @@ namespace VelteLor.Dialogs
             resources.ApplyResources(this.Text_Gateway_3, "Text_Gateway_3");
             this.Text_Gateway_3.Name = "Text_Gateway_3";
             this.Text_Gateway_3.TextChanged += new System.EventHandler(this.TextBox_DefaultGateway_TextChanged);
-            this.Text_Gateway_3.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.TextBox_KeyDown);
+            this.Text_Gateway_3.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.TextBox_KeyPress);
             // 
             // label15
             // 
@@ -140,7 +140,7 @@ namespace VelteLor.Dialogs
             resources.ApplyResources(this.Text_Gateway_2, "Text_Gateway_2");
             this.Text_Gateway_2.Name = "Text_Gateway_2";
             this.Text_Gateway_2.TextChanged += new System.EventHandler(this.TextBox_DefaultGateway_TextChanged);
-            this.Text_Gateway_2.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.TextBox_KeyDown);
+            this.Text_Gateway_2.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.TextBox_KeyPress);
             // 
             // label16
             // 
@@ -152,14 +152,14 @@ namespace VelteLor.Dialogs
             resources.ApplyResources(this.Text_Gateway_1, "Text_Gateway_1");
             this.Text_Gateway_1.Name = "Text_Gateway_1";
             this.Text_Gateway_1.TextChanged += new System.EventHandler(this.TextBox_DefaultGateway_TextChanged);
-            this.Text_Gateway_1.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.TextBox_KeyDown);
+            this.Text_Gateway_1.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.TextBox_KeyPress);
             // 
             // Text_Subnet_4
             // 
             resources.ApplyResources(this.Text_Subnet_4, "Text_Subnet_4");
             this.Text_Subnet_4.Name = "Text_Subnet_4";
             this.Text_Subnet_4.TextChanged += new System.EventHandler(this.TextBox_Subnetmask_TextChanged);
-            this.Text_Subnet_4.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.TextBox_KeyDown);
+            this.Text_Subnet_4.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.TextBox_KeyPress);
             // 
             // label11
             // 
@@ -171,7 +171,7 @@ namespace VelteLor.Dialogs
             resources.ApplyResources(this.Text_Subnet_3, "Text_Subnet_3");
             this.Text_Subnet_3.Name = "Text_Subnet_3";
             this.Text_Subnet_3.TextChanged += new System.EventHandler(this.TextBox_Subnetmask_TextChanged);
-            this.Text_Subnet_3.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.TextBox_KeyDown);
+            this.Text_Subnet_3.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.TextBox_KeyPress);
             // 
             // label26
             // 
@@ -255,7 +255,7 @@ namespace VelteLor.Dialogs
             resources.ApplyResources(this.Text_Subnet_2, "Text_Subnet_2");
             this.Text_Subnet_2.Name = "Text_Subnet_2";
             this.Text_Subnet_2.TextChanged += new System.EventHandler(this.TextBox_Subnetmask_TextChanged);
-            this.Text_Subnet_2.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.TextBox_KeyDown);
+            this.Text_Subnet_2.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.TextBox_KeyPress);
             // 
             // label13
             // 
@@ -267,14 +267,14 @@ namespace VelteLor.Dialogs
             resources.ApplyResources(this.Text_Subnet_1, "Text_Subnet_1");
             this.Text_Subnet_1.Name = "Text_Subnet_1";
             this.Text_Subnet_1.TextChanged += new System.EventHandler(this.TextBox_Subnetmask_TextChanged);
-            this.Text_Subnet_1.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.TextBox_KeyDown);
+            this.Text_Subnet_1.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.TextBox_KeyPress);
             // 
             // Text_IP_4
             // 
             resources.ApplyResources(this.Text_IP_4, "Text_IP_4");
             this.Text_IP_4.Name = "Text_IP_4";
             this.Text_IP_4.TextChanged += new System.EventHandler(this.TextBox_IPAddress_TextChanged);
-            this.Text_IP_4.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.TextBox_KeyDown);
+            this.Text_IP_4.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.TextBox_KeyPress);
             // 
             // label10
             // 
@@ -286,7 +286,7 @@ namespace VelteLor.Dialogs
             resources.ApplyResources(this.Text_IP_3, "Text_IP_3");
             this.Text_IP_3.Name = "Text_IP_3";
             this.Text_IP_3.TextChanged += new System.EventHandler(this.TextBox_IPAddress_TextChanged);
-            this.Text_IP_3.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.TextBox_KeyDown);
+            this.Text_IP_3.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.TextBox_KeyPress);
             // 
             // Page_AccessControl
             // 
@@ -340,14 +340,14 @@ namespace VelteLor.Dialogs
             resources.ApplyResources(this.Text_IP_2, "Text_IP_2");
             this.Text_IP_2.Name = "Text_IP_2";
             this.Text_IP_2.TextChanged += new System.EventHandler(this.TextBox_IPAddress_TextChanged);
-            this.Text_IP_2.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.TextBox_KeyDown);
+            this.Text_IP_2.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.TextBox_KeyPress);
             // 
             // Text_IP_1
             // 
             resources.ApplyResources(this.Text_IP_1, "Text_IP_1");
             this.Text_IP_1.Name = "Text_IP_1";
             this.Text_IP_1.TextChanged += new System.EventHandler(this.TextBox_IPAddress_TextChanged);
-            this.Text_IP_1.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.TextBox_KeyDown);
+            this.Text_IP_1.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.TextBox_KeyPress);
             // 
             // label7
             // 

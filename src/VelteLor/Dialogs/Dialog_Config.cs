@@ -256,7 +256,7 @@ namespace VelteLor.Dialogs
 
         // For TextBox
         // 数値入力以外は入力させないようにしたい場合はtrueにするようにしてください
-        private void TextBox_KeyDown(object sender, System.Windows.Forms.KeyPressEventArgs e)
+        private void TextBox_KeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e)
         {
             //押されたキーが 0～9でない場合は、イベントをキャンセルする
             if ('0' > e.KeyChar || '9' < e.KeyChar) //BackSpaceも押せるように
