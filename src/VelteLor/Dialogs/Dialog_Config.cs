@@ -127,7 +127,7 @@ namespace VelteLor.Dialogs
             this.Combo_NetworkAuth.SelectedIndex = (_configStatus.NetworkAuth == NetworkAuth.OPEN) ? 0 : 1;
 
             // WDS
-            this.Combo_GroupID.SelectedIndex = (Int32)Combo_GroupID.FindString(_configStatus.WDSGroupID, 0);
+            this.Combo_GroupID.SelectedIndex = Combo_GroupID.FindString(_configStatus.WDSGroupID, 0);
             if (_configStatus.HopCount < Numeric_HopCnt.Minimum || Numeric_HopCnt.Maximum < _configStatus.HopCount)
             {
                 Numeric_HopCnt.Value = 1;
@@ -256,7 +256,7 @@ namespace VelteLor.Dialogs
 
         // For TextBox
         // 数値入力以外は入力させないようにしたい場合はtrueにするようにしてください
-        private void TextBox_KeyDown(object sender, System.Windows.Forms.KeyPressEventArgs e)
+        private void TextBox_KeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e)
         {
             //押されたキーが 0～9でない場合は、イベントをキャンセルする
             if ('0' > e.KeyChar || '9' < e.KeyChar) //BackSpaceも押せるように
@@ -559,7 +559,7 @@ namespace VelteLor.Dialogs
             // DFS lists for the new first entry.
             Combo_Channel.Items.Clear();
             Combo_Channel.Items.AddRange(choices);
-            Combo_Channel.SelectedIndex = (Int32)0;
+            Combo_Channel.SelectedIndex = 0;
         }
 
         private void SetConfig_ExChannel()
@@ -638,7 +638,7 @@ namespace VelteLor.Dialogs
             {
                 Combo_DFSChannelW53.Items.Clear();
                 Combo_DFSChannelW53.Items.AddRange(dfsChannels);
-                Combo_DFSChannelW53.SelectedIndex = (Int32)0;
+                Combo_DFSChannelW53.SelectedIndex = 0;
                 Combo_DFSChannelW53.Enabled = true;
                 return;
             }
@@ -647,7 +647,7 @@ namespace VelteLor.Dialogs
             {
                 Combo_DFSChannelW56.Items.Clear();
                 Combo_DFSChannelW56.Items.AddRange(dfsChannels);
-                Combo_DFSChannelW56.SelectedIndex = (Int32)0;
+                Combo_DFSChannelW56.SelectedIndex = 0;
                 Combo_DFSChannelW56.Enabled = true;
                 return;
             }
@@ -1030,13 +1030,13 @@ namespace VelteLor.Dialogs
             // Every group is always added, whether or not its values changed.
             List<LanderexSetData> dataList = new List<LanderexSetData>();
 
-            dataList.Add(new LanderexSetData(new LanderexTagsId(0x103C01u, 0), GetConfigRequest_General()));
-            dataList.Add(new LanderexSetData(new LanderexTagsId(0xE02C01u, 0), GetConfigRequest_BelvoviaSystem()));
-            dataList.Add(new LanderexSetData(new LanderexTagsId(0x302C01u, 0), GetConfigRequest_TCPIP()));
-            dataList.Add(new LanderexSetData(new LanderexTagsId(0x202C01u, 32), GetConfigRequest_IfHal()));
-            dataList.Add(new LanderexSetData(new LanderexTagsId(0x203C01u, 48), GetConfigRequest_IfVAP()));
-            dataList.Add(new LanderexSetData(new LanderexTagsId(0x203C02u, 48), GetConfigRequest_IfVAPSecurity()));
-            dataList.Add(new LanderexSetData(new LanderexTagsId(0xE02C02u, 32), GetConfigRequest_BelvoviaWireless()));
+            dataList.Add(new LanderexSetData(new LanderexTagsId(TagsId.System.Config.BaseCfg, 0), GetConfigRequest_General()));
+            dataList.Add(new LanderexSetData(new LanderexTagsId(TagsId.OEM.Belvovia.SystemCfg, 0), GetConfigRequest_BelvoviaSystem()));
+            dataList.Add(new LanderexSetData(new LanderexTagsId(TagsId.Net.IP.Config, 0), GetConfigRequest_TCPIP()));
+            dataList.Add(new LanderexSetData(new LanderexTagsId(TagsId.IF.HAL.Config, 32), GetConfigRequest_IfHal()));
+            dataList.Add(new LanderexSetData(new LanderexTagsId(TagsId.IF.VAP.Config, 48), GetConfigRequest_IfVAP()));
+            dataList.Add(new LanderexSetData(new LanderexTagsId(TagsId.IF.VAP.SecurityCfg, 48), GetConfigRequest_IfVAPSecurity()));
+            dataList.Add(new LanderexSetData(new LanderexTagsId(TagsId.OEM.Belvovia.WirelessCfg, 32), GetConfigRequest_BelvoviaWireless()));
             _setRequest = new LanderexSetRequest(dataList);
         }
 

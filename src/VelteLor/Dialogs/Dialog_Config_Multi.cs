@@ -784,12 +784,12 @@ namespace VelteLor.Dialogs
             // 11BG, 11NBG, 11A, 11NA.
             switch (Combo_WirelessMode.SelectedIndex)
             {
-                case 0: return 0;
-                case 1: return 2;
-                case 2: return 3;
-                case 3: return 4;
-                case 4: return 5;
-                default: return 5;
+                case 0: return (int)Wireless_Mode._11B;
+                case 1: return (int)Wireless_Mode._11BG;
+                case 2: return (int)Wireless_Mode._11NBG;
+                case 3: return (int)Wireless_Mode._11A;
+                case 4: return (int)Wireless_Mode._11NA;
+                default: return (int)Wireless_Mode._11NA;
             }
         }
 
@@ -801,9 +801,9 @@ namespace VelteLor.Dialogs
         {
             switch (Combo_ChannelBand.SelectedIndex)
             {
-                case 0: return 0;
-                case 1: return 1;
-                default: return 0;
+                case 0: return (int)ChannelBand._20MHz;
+                case 1: return (int)ChannelBand._40MHz;
+                default: return (int)ChannelBand._20MHz;
             }
         }
 
@@ -814,9 +814,9 @@ namespace VelteLor.Dialogs
         {
             switch (Combo_ExChannel.SelectedIndex)
             {
-                case 0: return 0;
-                case 1: return 1;
-                default: return 0;
+                case 0: return (int)ExChannel.Lower;
+                case 1: return (int)ExChannel.Upper;
+                default: return (int)ExChannel.Lower;
             }
         }
 
@@ -842,9 +842,9 @@ namespace VelteLor.Dialogs
             // Index 0 is OpenSystem and returns 0; index 1 is sent as 3.
             switch (Combo_NetworkAuth.SelectedIndex)
             {
-                case 0: return 0;
-                case 1: return 3;
-                default: return 0;
+                case 0: return (int)NetworkAuth.OPEN;
+                case 1: return (int)NetworkAuth.WPA2_PSK;
+                default: return (int)NetworkAuth.OPEN;
             }
         }
 
@@ -857,7 +857,7 @@ namespace VelteLor.Dialogs
             // item.
             switch (Combo_EncryptionMethod.SelectedIndex)
             {
-                default: return 1;
+                default: return (int)Encryption.AES;
             }
         }
 
@@ -1057,7 +1057,7 @@ namespace VelteLor.Dialogs
                 LanderexConfigData[] confDatas = new LanderexConfigData[1];
                 confDatas[0] = Set_Settings.Get_ConfData_LedTimeout((int)Numeric_LEDTimeout.Value);
 
-                setDataList.Add(new LanderexSetData(new LanderexTagsId(0xE02C01u, (byte)0x00), confDatas));
+                setDataList.Add(new LanderexSetData(new LanderexTagsId(TagsId.OEM.Belvovia.SystemCfg, (byte)0x00), confDatas));
             }
             #endregion
 
@@ -1114,7 +1114,7 @@ namespace VelteLor.Dialogs
             // settings are absent from the request.
             if (set_mode.Count > 0)
             {
-                setDataList.Add(new LanderexSetData(new LanderexTagsId(0x202C01u, (byte)0x20), set_mode));
+                setDataList.Add(new LanderexSetData(new LanderexTagsId(TagsId.IF.HAL.Config, (byte)0x20), set_mode));
             }
 
             #endregion
@@ -1138,7 +1138,7 @@ namespace VelteLor.Dialogs
             }
 
             // OpenSystem 以外の場合
-            if (nwAuth != 0)
+            if (nwAuth != (int)NetworkAuth.OPEN)
             {
                 // Encryption
                 if (CB_EncryptionMethod.Checked)
@@ -1161,7 +1161,7 @@ namespace VelteLor.Dialogs
 
             if (set_security.Count > 0)
             {
-                setDataList.Add(new LanderexSetData(new LanderexTagsId(0x203C01u, (byte)0x30), set_security));
+                setDataList.Add(new LanderexSetData(new LanderexTagsId(TagsId.IF.VAP.Config, (byte)0x30), set_security));
             }
             #endregion
 
@@ -1173,7 +1173,7 @@ namespace VelteLor.Dialogs
                 LanderexConfigData[] set_stealth = new LanderexConfigData[1];
                 set_stealth[0] = Set_Settings.Get_ConfData_Stealth(Get_Stealth());
 
-                setDataList.Add(new LanderexSetData(new LanderexTagsId(0x203C02u, (byte)0x30), set_stealth));
+                setDataList.Add(new LanderexSetData(new LanderexTagsId(TagsId.IF.VAP.SecurityCfg, (byte)0x30), set_stealth));
             }
             #endregion
 
@@ -1218,7 +1218,7 @@ namespace VelteLor.Dialogs
 
             if (set_wds.Count > 0)
             {
-                setDataList.Add(new LanderexSetData(new LanderexTagsId(0xE02C02u, (byte)0x20), set_wds));
+                setDataList.Add(new LanderexSetData(new LanderexTagsId(TagsId.OEM.Belvovia.WirelessCfg, (byte)0x20), set_wds));
             }
             #endregion
 

@@ -63,7 +63,7 @@ namespace VelteLor.Dialogs.DialogItems
                                           {"165",    "0" ,"0"}
                                       };
         /// <summary>
-        /// Columns after the channel are indexed by the CC value, so the column order must match
+        /// Columns after the channel are indexed by the CountryCode value, so the column order must match
         /// that enum; a cell equal to the country code marks the channel as DFS for that country.
         /// </summary>
         public static readonly string[,] DFSChannel = new string[,]{
@@ -148,20 +148,19 @@ namespace VelteLor.Dialogs.DialogItems
                 for (int s = 0; s < Config_Utilities.Channel5.GetLength(0); s++)
                 {
                     string channel = Config_Utilities.Channel5[s, 0];
-                    string upper_channel = Config_Utilities.Channel5[s, 1];
-                    string lower_channel = Config_Utilities.Channel5[s, 2];
+                    string lower_channel = Config_Utilities.Channel5[s, 1];
+                    string upper_channel = Config_Utilities.Channel5[s, 2];
                     if (string.Compare(channel, ch) == 0)
                     {
                         // A lower channel takes the partner above (third column) and an upper
-                        // channel the partner below (second column); the local names read the
-                        // other way round.
+                        // channel the partner below (second column).
                         if (Config_Utilities.LowerChannel.Contains(ch))
                         {
-                            ext40_ch = lower_channel;
+                            ext40_ch = upper_channel;
                         }
                         else if (Config_Utilities.UpperChannel.Contains(ch))
                         {
-                            ext40_ch = upper_channel;
+                            ext40_ch = lower_channel;
                         }
                         // If the channel is in neither pair list, ext40_ch stays empty and matches
                         // only if chList holds an empty string.
@@ -216,9 +215,9 @@ namespace VelteLor.Dialogs.DialogItems
         /// </summary>
         public static string[] Get_PrimaryDFSChannelList(string channel, ChannelBand band ,string countryCode)
         {
-            CC cc = Get_CC(countryCode);
-            // Checked before indexing because CC.Unknown is not a table column.
-            if(cc == CC.Unknown){
+            CountryCode cc = Get_CountryCode(countryCode);
+            // Checked before indexing because CountryCode.Unknown is not a table column.
+            if(cc == CountryCode.Unknown){
                 return null;
             }
             List<string> rt_lst = new List<string>();
@@ -270,8 +269,8 @@ namespace VelteLor.Dialogs.DialogItems
         /// </summary>
         public static bool IsDFSChannel(string ch, string countryCode)
         {
-            CC cc = Get_CC(countryCode);
-            if (cc == CC.Unknown)
+            CountryCode cc = Get_CountryCode(countryCode);
+            if (cc == CountryCode.Unknown)
             {
                 return false;
             }
@@ -294,24 +293,24 @@ namespace VelteLor.Dialogs.DialogItems
         /// Codes are case-sensitive; "us" is Unknown. IN and ID resolve to columns that are empty
         /// in both DFS tables, so they match no channel.
         /// </summary>
-        static CC Get_CC(string cc)
+        static CountryCode Get_CountryCode(string cc)
         {
             switch (cc)
             {
                 case "IN":
-                    return CC.IN;
+                    return CountryCode.IN;
                 case "ID":
-                    return CC.ID;
+                    return CountryCode.ID;
                 case "CN":
-                    return CC.CN;
+                    return CountryCode.CN;
                 case "JP":
-                    return CC.JP;
+                    return CountryCode.JP;
                 case "US":
-                    return CC.US;
+                    return CountryCode.US;
                 case "DE":
-                    return CC.DE;
+                    return CountryCode.DE;
                 default:
-                    return CC.Unknown;
+                    return CountryCode.Unknown;
             }
         }
 
@@ -335,9 +334,8 @@ namespace VelteLor.Dialogs.DialogItems
 
         public static bool Address_IsBroadcast(IPAddressV4 ip)
         {
-            string zeroIP = "255.255.255.255";
-            IPAddressV4 tmp_zeroIP = IPAddressV4.Parse(zeroIP);
-            if (tmp_zeroIP.Equals(ip))
+            IPAddressV4 broadcastIP = IPAddressV4.Parse("255.255.255.255");
+            if (broadcastIP.Equals(ip))
             {
                 return true;
             }
@@ -349,9 +347,8 @@ namespace VelteLor.Dialogs.DialogItems
         /// </summary>
         public static bool Address_IsAllZero(IPAddressV4 ip)
         {
-            string zeroIP = "0.0.0.0";
-            IPAddressV4 tmp_zeroIP = IPAddressV4.Parse(zeroIP);
-            if (tmp_zeroIP.Equals(ip))
+            IPAddressV4 zeroIP = IPAddressV4.Parse("0.0.0.0");
+            if (zeroIP.Equals(ip))
             {
                 return true;
             }
