@@ -35,8 +35,8 @@ namespace VelteLor.Tests
         private TreeView TreeView => app.Call(() => (TreeView)ProgramFixture.Get(app.Main, "_topologyTreeView"));
 
         /// <summary>The list view's rows as the user sees them, column by column.</summary>
-        private string[][] Rows(NodeListView view = null) => app.Call(() =>
-            (view ?? (NodeListView)ProgramFixture.Get(app.Main, "_nodeListView")).ItemList
+        private string[][] Rows() => app.Call(() =>
+            ((NodeListView)ProgramFixture.Get(app.Main, "_nodeListView")).ItemList
                 .Select(i => i.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text).ToArray()).ToArray());
 
         private string Status(string label) => app.Call(() => Field<ToolStripStatusLabel>(app.Main, label).Text);
