@@ -72,7 +72,7 @@ namespace VelteLor.Tests
 
         /// <summary>
         /// Puts every simulated device back to its first state and reloads until all three are
-        /// listed online. The fixture's one-second search is shorter than the program allows (5 s
+        /// listed online. The fixture's two-second search is shorter than the program allows (5 s
         /// at least), and a reply handled late is then, rarely, missed; another reload finds it.
         /// </summary>
         private void ReloadAll()
