@@ -483,23 +483,23 @@ namespace VelteLor.Tests
                 ReloadAll();
                 app.Click(app.Main, "Submenu_Option");
                 Dialog_Option d = app.WaitForm<Dialog_Option>();
-                T C<T>(string name) => Field<T>(d, name);
+                T Control<T>(string name) => Field<T>(d, name);
 
                 // The stored options are shown.
                 app.Do(() =>
                 {
-                    Assert.True(C<CheckBox>("Check_BroadCast").Checked);
-                    Assert.False(C<CheckBox>("Check_SearchAddress").Checked);
-                    Assert.Equal(5m, C<NumericUpDown>("Numeric_Timeout").Value);
-                    Assert.True(C<CheckBox>("Check_Confirm").Checked);          // no question after a command
-                    Assert.True(C<RadioButton>("Radio_ReloadDisable").Checked); // and no reload
-                    Assert.True(C<CheckBox>("Check_UsingDefaultPassword").Checked);
-                    Assert.Equal(ProgramFixture.Password, C<TextBox>("Text_DefaultPassword").Text);
-                    Assert.False(C<Button>("Button_Apply").Enabled);
+                    Assert.True(Control<CheckBox>("Check_BroadCast").Checked);
+                    Assert.False(Control<CheckBox>("Check_SearchAddress").Checked);
+                    Assert.Equal(5m, Control<NumericUpDown>("Numeric_Timeout").Value);
+                    Assert.True(Control<CheckBox>("Check_Confirm").Checked);          // no question after a command
+                    Assert.True(Control<RadioButton>("Radio_ReloadDisable").Checked); // and no reload
+                    Assert.True(Control<CheckBox>("Check_UsingDefaultPassword").Checked);
+                    Assert.Equal(ProgramFixture.Password, Control<TextBox>("Text_DefaultPassword").Text);
+                    Assert.False(Control<Button>("Button_Apply").Enabled);
                 });
 
                 // Neither broadcast nor an address list: refused with a message, nothing saved.
-                app.Do(() => { C<CheckBox>("Check_BroadCast").Checked = false; });
+                app.Do(() => { Control<CheckBox>("Check_BroadCast").Checked = false; });
                 app.Click(d, "Button_Apply");
                 Form message = app.WaitMessageBox();
                 Assert.Equal(Properties.Resources.Msg_DeviceSearch_CheckError, app.Call(() => (string)ProgramFixture.Get(message, "msgbox_text")));
@@ -511,27 +511,27 @@ namespace VelteLor.Tests
                 // new default password (on the General page).
                 app.Do(() =>
                 {
-                    C<TabControl>("OptionTab").SelectedIndex = 1;
-                    C<CheckBox>("Check_SearchAddress").Checked = true;
-                    C<TextBox>("Text_IP1").Text = "127";
-                    C<TextBox>("Text_IP2").Text = "0";
-                    C<TextBox>("Text_IP3").Text = "0";
-                    C<TextBox>("Text_IP4").Text = "3";
-                    Assert.True(C<Button>("Button_Add").Enabled);
-                    C<Button>("Button_Add").PerformClick();
-                    Assert.Equal(new[] { "127.0.0.3" }, C<ListView>("List_Address").Items.Cast<ListViewItem>().Select(i => i.Text).ToArray());
-                    Assert.Equal("", C<TextBox>("Text_IP1").Text);
+                    Control<TabControl>("OptionTab").SelectedIndex = 1;
+                    Control<CheckBox>("Check_SearchAddress").Checked = true;
+                    Control<TextBox>("Text_IP1").Text = "127";
+                    Control<TextBox>("Text_IP2").Text = "0";
+                    Control<TextBox>("Text_IP3").Text = "0";
+                    Control<TextBox>("Text_IP4").Text = "3";
+                    Assert.True(Control<Button>("Button_Add").Enabled);
+                    Control<Button>("Button_Add").PerformClick();
+                    Assert.Equal(new[] { "127.0.0.3" }, Control<ListView>("List_Address").Items.Cast<ListViewItem>().Select(i => i.Text).ToArray());
+                    Assert.Equal("", Control<TextBox>("Text_IP1").Text);
                     // A broadcast address cannot be added.
-                    C<TextBox>("Text_IP1").Text = "255"; C<TextBox>("Text_IP2").Text = "255";
-                    C<TextBox>("Text_IP3").Text = "255"; C<TextBox>("Text_IP4").Text = "255";
-                    Assert.False(C<Button>("Button_Add").Enabled);
-                    C<NumericUpDown>("Numeric_Timeout").Value = 6;
-                    C<TabControl>("OptionTab").SelectedIndex = 0;
-                    Assert.Equal(0, C<TabControl>("OptionTab").SelectedIndex);
-                    C<CheckBox>("Check_Confirm").Checked = false;
-                    C<RadioButton>("Radio_ReloadEnable").Checked = true;
-                    C<TextBox>("Text_DefaultPassword").Text = "other1";
-                    Assert.True(C<Button>("Button_Apply").Enabled);
+                    Control<TextBox>("Text_IP1").Text = "255"; Control<TextBox>("Text_IP2").Text = "255";
+                    Control<TextBox>("Text_IP3").Text = "255"; Control<TextBox>("Text_IP4").Text = "255";
+                    Assert.False(Control<Button>("Button_Add").Enabled);
+                    Control<NumericUpDown>("Numeric_Timeout").Value = 6;
+                    Control<TabControl>("OptionTab").SelectedIndex = 0;
+                    Assert.Equal(0, Control<TabControl>("OptionTab").SelectedIndex);
+                    Control<CheckBox>("Check_Confirm").Checked = false;
+                    Control<RadioButton>("Radio_ReloadEnable").Checked = true;
+                    Control<TextBox>("Text_DefaultPassword").Text = "other1";
+                    Assert.True(Control<Button>("Button_Apply").Enabled);
                 });
                 app.Click(d, "Button_OK");
                 app.WaitClosed(d);
@@ -556,14 +556,14 @@ namespace VelteLor.Tests
                 d = app.WaitForm<Dialog_Option>();
                 app.Do(() =>
                 {
-                    Assert.False(C<CheckBox>("Check_BroadCast").Checked);
-                    Assert.True(C<CheckBox>("Check_SearchAddress").Checked);
-                    Assert.Equal(new[] { "127.0.0.3" }, C<ListView>("List_Address").Items.Cast<ListViewItem>().Select(i => i.Text).ToArray());
-                    Assert.Equal(6m, C<NumericUpDown>("Numeric_Timeout").Value);
-                    Assert.False(C<CheckBox>("Check_Confirm").Checked);
-                    Assert.True(C<RadioButton>("Radio_ReloadEnable").Checked);
-                    Assert.Equal("other1", C<TextBox>("Text_DefaultPassword").Text);
-                    C<NumericUpDown>("Numeric_Timeout").Value = 30;
+                    Assert.False(Control<CheckBox>("Check_BroadCast").Checked);
+                    Assert.True(Control<CheckBox>("Check_SearchAddress").Checked);
+                    Assert.Equal(new[] { "127.0.0.3" }, Control<ListView>("List_Address").Items.Cast<ListViewItem>().Select(i => i.Text).ToArray());
+                    Assert.Equal(6m, Control<NumericUpDown>("Numeric_Timeout").Value);
+                    Assert.False(Control<CheckBox>("Check_Confirm").Checked);
+                    Assert.True(Control<RadioButton>("Radio_ReloadEnable").Checked);
+                    Assert.Equal("other1", Control<TextBox>("Text_DefaultPassword").Text);
+                    Control<NumericUpDown>("Numeric_Timeout").Value = 30;
                 });
                 app.Click(d, "Button_Cancel");
                 app.WaitClosed(d);
