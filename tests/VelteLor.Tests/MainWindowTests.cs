@@ -914,10 +914,10 @@ namespace VelteLor.Tests
             {
                 using (var form = new MainForm())
                 {
-                    ToolStripStatusLabel L(string name) => Field<ToolStripStatusLabel>(form, name);
+                    ToolStripStatusLabel StatusLabel(string name) => Field<ToolStripStatusLabel>(form, name);
                     // A new window: nothing to count, no reload time, no CSV export.
-                    Assert.Equal("", L("Status_Count").Text);
-                    Assert.Equal("", L("Status_Datetime").Text);
+                    Assert.Equal("", StatusLabel("Status_Count").Text);
+                    Assert.Equal("", StatusLabel("Status_Datetime").Text);
                     Assert.False(Field<ToolStripMenuItem>(form, "outputToCSVToolStripMenuItem").Enabled);
                     Assert.False(Field<ToolStripMenuItem>(form, "Context_OutputToCSV").Enabled);
 
@@ -926,18 +926,18 @@ namespace VelteLor.Tests
                     nodes.Add(NewNode("b", "02:00:00:00:00:0B", "127.0.0.11"));
                     nodes.Add(NewNode("c", "02:00:00:00:00:0C", "0.0.0.0", status: NodeStatus.Offline));
                     Invoke(form, "ReloadStatusBar", new object[] { new NodeInfo[0] });
-                    Assert.Equal(string.Format(Properties.Resources.StatusBar_NodeCount, 2), L("Status_Count").Text);
-                    Assert.Equal("", L("Status_Datetime").Text);
+                    Assert.Equal(string.Format(Properties.Resources.StatusBar_NodeCount, 2), StatusLabel("Status_Count").Text);
+                    Assert.Equal("", StatusLabel("Status_Datetime").Text);
 
                     var time = new DateTime(2024, 1, 2, 3, 4, 5);
                     typeof(MainForm).GetField("_updateTime", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(form, time);
                     Invoke(form, "ReloadStatusBar", new object[] { new NodeInfo[0] });
-                    Assert.Equal(string.Format(Properties.Resources.StatusBar_ReloadTime, time.ToString()), L("Status_Datetime").Text);
+                    Assert.Equal(string.Format(Properties.Resources.StatusBar_ReloadTime, time.ToString()), StatusLabel("Status_Datetime").Text);
 
                     // With every node offline there is nothing to count.
                     foreach (NodeInfo n in nodes) n.Status = NodeStatus.Offline;
                     Invoke(form, "ReloadStatusBar", new object[] { new NodeInfo[0] });
-                    Assert.Equal("", L("Status_Count").Text);
+                    Assert.Equal("", StatusLabel("Status_Count").Text);
 
                     Invoke(form, "Set_CSVMenuStatus");
                     Assert.True(Field<ToolStripMenuItem>(form, "outputToCSVToolStripMenuItem").Enabled);
