@@ -35,8 +35,8 @@ namespace VelteLor.Tests
         private TreeView TreeView => app.Call(() => (TreeView)ProgramFixture.Get(app.Main, "_topologyTreeView"));
 
         /// <summary>The list view's rows as the user sees them, column by column.</summary>
-        private string[][] Rows(NodeListView view = null) => app.Call(() =>
-            (view ?? (NodeListView)ProgramFixture.Get(app.Main, "_nodeListView")).ItemList
+        private string[][] Rows() => app.Call(() =>
+            ((NodeListView)ProgramFixture.Get(app.Main, "_nodeListView")).ItemList
                 .Select(i => i.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text).ToArray()).ToArray());
 
         private string Status(string label) => app.Call(() => Field<ToolStripStatusLabel>(app.Main, label).Text);
@@ -72,7 +72,7 @@ namespace VelteLor.Tests
 
         /// <summary>
         /// Puts every simulated device back to its first state and reloads until all three are
-        /// listed online. The fixture's one-second search is shorter than the program allows (5 s
+        /// listed online. The fixture's two-second search is shorter than the program allows (5 s
         /// at least), and a reply handled late is then, rarely, missed; another reload finds it.
         /// </summary>
         private void ReloadAll()
@@ -483,23 +483,23 @@ namespace VelteLor.Tests
                 ReloadAll();
                 app.Click(app.Main, "Submenu_Option");
                 Dialog_Option d = app.WaitForm<Dialog_Option>();
-                T C<T>(string name) => Field<T>(d, name);
+                T Control<T>(string name) => Field<T>(d, name);
 
                 // The stored options are shown.
                 app.Do(() =>
                 {
-                    Assert.True(C<CheckBox>("Check_BroadCast").Checked);
-                    Assert.False(C<CheckBox>("Check_SearchAddress").Checked);
-                    Assert.Equal(5m, C<NumericUpDown>("Numeric_Timeout").Value);
-                    Assert.True(C<CheckBox>("Check_Confirm").Checked);          // no question after a command
-                    Assert.True(C<RadioButton>("Radio_ReloadDisable").Checked); // and no reload
-                    Assert.True(C<CheckBox>("Check_UsingDefaultPassword").Checked);
-                    Assert.Equal(ProgramFixture.Password, C<TextBox>("Text_DefaultPassword").Text);
-                    Assert.False(C<Button>("Button_Apply").Enabled);
+                    Assert.True(Control<CheckBox>("Check_BroadCast").Checked);
+                    Assert.False(Control<CheckBox>("Check_SearchAddress").Checked);
+                    Assert.Equal(5m, Control<NumericUpDown>("Numeric_Timeout").Value);
+                    Assert.True(Control<CheckBox>("Check_Confirm").Checked);          // no question after a command
+                    Assert.True(Control<RadioButton>("Radio_ReloadDisable").Checked); // and no reload
+                    Assert.True(Control<CheckBox>("Check_UsingDefaultPassword").Checked);
+                    Assert.Equal(ProgramFixture.Password, Control<TextBox>("Text_DefaultPassword").Text);
+                    Assert.False(Control<Button>("Button_Apply").Enabled);
                 });
 
                 // Neither broadcast nor an address list: refused with a message, nothing saved.
-                app.Do(() => { C<CheckBox>("Check_BroadCast").Checked = false; });
+                app.Do(() => { Control<CheckBox>("Check_BroadCast").Checked = false; });
                 app.Click(d, "Button_Apply");
                 Form message = app.WaitMessageBox();
                 Assert.Equal(Properties.Resources.Msg_DeviceSearch_CheckError, app.Call(() => (string)ProgramFixture.Get(message, "msgbox_text")));
@@ -511,27 +511,27 @@ namespace VelteLor.Tests
                 // new default password (on the General page).
                 app.Do(() =>
                 {
-                    C<TabControl>("OptionTab").SelectedIndex = 1;
-                    C<CheckBox>("Check_SearchAddress").Checked = true;
-                    C<TextBox>("Text_IP1").Text = "127";
-                    C<TextBox>("Text_IP2").Text = "0";
-                    C<TextBox>("Text_IP3").Text = "0";
-                    C<TextBox>("Text_IP4").Text = "3";
-                    Assert.True(C<Button>("Button_Add").Enabled);
-                    C<Button>("Button_Add").PerformClick();
-                    Assert.Equal(new[] { "127.0.0.3" }, C<ListView>("List_Address").Items.Cast<ListViewItem>().Select(i => i.Text).ToArray());
-                    Assert.Equal("", C<TextBox>("Text_IP1").Text);
+                    Control<TabControl>("OptionTab").SelectedIndex = 1;
+                    Control<CheckBox>("Check_SearchAddress").Checked = true;
+                    Control<TextBox>("Text_IP1").Text = "127";
+                    Control<TextBox>("Text_IP2").Text = "0";
+                    Control<TextBox>("Text_IP3").Text = "0";
+                    Control<TextBox>("Text_IP4").Text = "3";
+                    Assert.True(Control<Button>("Button_Add").Enabled);
+                    Control<Button>("Button_Add").PerformClick();
+                    Assert.Equal(new[] { "127.0.0.3" }, Control<ListView>("List_Address").Items.Cast<ListViewItem>().Select(i => i.Text).ToArray());
+                    Assert.Equal("", Control<TextBox>("Text_IP1").Text);
                     // A broadcast address cannot be added.
-                    C<TextBox>("Text_IP1").Text = "255"; C<TextBox>("Text_IP2").Text = "255";
-                    C<TextBox>("Text_IP3").Text = "255"; C<TextBox>("Text_IP4").Text = "255";
-                    Assert.False(C<Button>("Button_Add").Enabled);
-                    C<NumericUpDown>("Numeric_Timeout").Value = 6;
-                    C<TabControl>("OptionTab").SelectedIndex = 0;
-                    Assert.Equal(0, C<TabControl>("OptionTab").SelectedIndex);
-                    C<CheckBox>("Check_Confirm").Checked = false;
-                    C<RadioButton>("Radio_ReloadEnable").Checked = true;
-                    C<TextBox>("Text_DefaultPassword").Text = "other1";
-                    Assert.True(C<Button>("Button_Apply").Enabled);
+                    Control<TextBox>("Text_IP1").Text = "255"; Control<TextBox>("Text_IP2").Text = "255";
+                    Control<TextBox>("Text_IP3").Text = "255"; Control<TextBox>("Text_IP4").Text = "255";
+                    Assert.False(Control<Button>("Button_Add").Enabled);
+                    Control<NumericUpDown>("Numeric_Timeout").Value = 6;
+                    Control<TabControl>("OptionTab").SelectedIndex = 0;
+                    Assert.Equal(0, Control<TabControl>("OptionTab").SelectedIndex);
+                    Control<CheckBox>("Check_Confirm").Checked = false;
+                    Control<RadioButton>("Radio_ReloadEnable").Checked = true;
+                    Control<TextBox>("Text_DefaultPassword").Text = "other1";
+                    Assert.True(Control<Button>("Button_Apply").Enabled);
                 });
                 app.Click(d, "Button_OK");
                 app.WaitClosed(d);
@@ -556,14 +556,14 @@ namespace VelteLor.Tests
                 d = app.WaitForm<Dialog_Option>();
                 app.Do(() =>
                 {
-                    Assert.False(C<CheckBox>("Check_BroadCast").Checked);
-                    Assert.True(C<CheckBox>("Check_SearchAddress").Checked);
-                    Assert.Equal(new[] { "127.0.0.3" }, C<ListView>("List_Address").Items.Cast<ListViewItem>().Select(i => i.Text).ToArray());
-                    Assert.Equal(6m, C<NumericUpDown>("Numeric_Timeout").Value);
-                    Assert.False(C<CheckBox>("Check_Confirm").Checked);
-                    Assert.True(C<RadioButton>("Radio_ReloadEnable").Checked);
-                    Assert.Equal("other1", C<TextBox>("Text_DefaultPassword").Text);
-                    C<NumericUpDown>("Numeric_Timeout").Value = 30;
+                    Assert.False(Control<CheckBox>("Check_BroadCast").Checked);
+                    Assert.True(Control<CheckBox>("Check_SearchAddress").Checked);
+                    Assert.Equal(new[] { "127.0.0.3" }, Control<ListView>("List_Address").Items.Cast<ListViewItem>().Select(i => i.Text).ToArray());
+                    Assert.Equal(6m, Control<NumericUpDown>("Numeric_Timeout").Value);
+                    Assert.False(Control<CheckBox>("Check_Confirm").Checked);
+                    Assert.True(Control<RadioButton>("Radio_ReloadEnable").Checked);
+                    Assert.Equal("other1", Control<TextBox>("Text_DefaultPassword").Text);
+                    Control<NumericUpDown>("Numeric_Timeout").Value = 30;
                 });
                 app.Click(d, "Button_Cancel");
                 app.WaitClosed(d);
@@ -914,10 +914,10 @@ namespace VelteLor.Tests
             {
                 using (var form = new MainForm())
                 {
-                    ToolStripStatusLabel L(string name) => Field<ToolStripStatusLabel>(form, name);
+                    ToolStripStatusLabel StatusLabel(string name) => Field<ToolStripStatusLabel>(form, name);
                     // A new window: nothing to count, no reload time, no CSV export.
-                    Assert.Equal("", L("Status_Count").Text);
-                    Assert.Equal("", L("Status_Datetime").Text);
+                    Assert.Equal("", StatusLabel("Status_Count").Text);
+                    Assert.Equal("", StatusLabel("Status_Datetime").Text);
                     Assert.False(Field<ToolStripMenuItem>(form, "outputToCSVToolStripMenuItem").Enabled);
                     Assert.False(Field<ToolStripMenuItem>(form, "Context_OutputToCSV").Enabled);
 
@@ -926,18 +926,18 @@ namespace VelteLor.Tests
                     nodes.Add(NewNode("b", "02:00:00:00:00:0B", "127.0.0.11"));
                     nodes.Add(NewNode("c", "02:00:00:00:00:0C", "0.0.0.0", status: NodeStatus.Offline));
                     Invoke(form, "ReloadStatusBar", new object[] { new NodeInfo[0] });
-                    Assert.Equal(string.Format(Properties.Resources.StatusBar_NodeCount, 2), L("Status_Count").Text);
-                    Assert.Equal("", L("Status_Datetime").Text);
+                    Assert.Equal(string.Format(Properties.Resources.StatusBar_NodeCount, 2), StatusLabel("Status_Count").Text);
+                    Assert.Equal("", StatusLabel("Status_Datetime").Text);
 
                     var time = new DateTime(2024, 1, 2, 3, 4, 5);
                     typeof(MainForm).GetField("_updateTime", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(form, time);
                     Invoke(form, "ReloadStatusBar", new object[] { new NodeInfo[0] });
-                    Assert.Equal(string.Format(Properties.Resources.StatusBar_ReloadTime, time.ToString()), L("Status_Datetime").Text);
+                    Assert.Equal(string.Format(Properties.Resources.StatusBar_ReloadTime, time.ToString()), StatusLabel("Status_Datetime").Text);
 
                     // With every node offline there is nothing to count.
                     foreach (NodeInfo n in nodes) n.Status = NodeStatus.Offline;
                     Invoke(form, "ReloadStatusBar", new object[] { new NodeInfo[0] });
-                    Assert.Equal("", L("Status_Count").Text);
+                    Assert.Equal("", StatusLabel("Status_Count").Text);
 
                     Invoke(form, "Set_CSVMenuStatus");
                     Assert.True(Field<ToolStripMenuItem>(form, "outputToCSVToolStripMenuItem").Enabled);
