@@ -1030,13 +1030,13 @@ namespace VelteLor.Dialogs
             // Every group is always added, whether or not its values changed.
             List<LanderexSetData> dataList = new List<LanderexSetData>();
 
-            dataList.Add(new LanderexSetData(new LanderexTagsId(TagsId.System.Config.BaseCfg, 0), GetConfigRequest_General()));
-            dataList.Add(new LanderexSetData(new LanderexTagsId(TagsId.OEM.Belvovia.SystemCfg, 0), GetConfigRequest_BelvoviaSystem()));
-            dataList.Add(new LanderexSetData(new LanderexTagsId(TagsId.Net.IP.Config, 0), GetConfigRequest_TCPIP()));
-            dataList.Add(new LanderexSetData(new LanderexTagsId(TagsId.IF.HAL.Config, 32), GetConfigRequest_IfHal()));
-            dataList.Add(new LanderexSetData(new LanderexTagsId(TagsId.IF.VAP.Config, 48), GetConfigRequest_IfVAP()));
-            dataList.Add(new LanderexSetData(new LanderexTagsId(TagsId.IF.VAP.SecurityCfg, 48), GetConfigRequest_IfVAPSecurity()));
-            dataList.Add(new LanderexSetData(new LanderexTagsId(TagsId.OEM.Belvovia.WirelessCfg, 32), GetConfigRequest_BelvoviaWireless()));
+            dataList.Add(new LanderexSetData(new LanderexTagsId(TagsId.System.Config.BaseCfg, LanderexDefines.IfIndexSystem), GetConfigRequest_General()));
+            dataList.Add(new LanderexSetData(new LanderexTagsId(TagsId.OEM.Belvovia.SystemCfg, LanderexDefines.IfIndexSystem), GetConfigRequest_BelvoviaSystem()));
+            dataList.Add(new LanderexSetData(new LanderexTagsId(TagsId.Net.IP.Config, LanderexDefines.IfIndexSystem), GetConfigRequest_TCPIP()));
+            dataList.Add(new LanderexSetData(new LanderexTagsId(TagsId.IF.HAL.Config, LanderexDefines.IfIndexHAL), GetConfigRequest_IfHal()));
+            dataList.Add(new LanderexSetData(new LanderexTagsId(TagsId.IF.VAP.Config, LanderexDefines.IfIndexVAP), GetConfigRequest_IfVAP()));
+            dataList.Add(new LanderexSetData(new LanderexTagsId(TagsId.IF.VAP.SecurityCfg, LanderexDefines.IfIndexVAP), GetConfigRequest_IfVAPSecurity()));
+            dataList.Add(new LanderexSetData(new LanderexTagsId(TagsId.OEM.Belvovia.WirelessCfg, LanderexDefines.IfIndexHAL), GetConfigRequest_BelvoviaWireless()));
             _setRequest = new LanderexSetRequest(dataList);
         }
 

@@ -1057,7 +1057,7 @@ namespace VelteLor.Dialogs
                 LanderexConfigData[] confDatas = new LanderexConfigData[1];
                 confDatas[0] = Set_Settings.Get_ConfData_LedTimeout((int)Numeric_LEDTimeout.Value);
 
-                setDataList.Add(new LanderexSetData(new LanderexTagsId(TagsId.OEM.Belvovia.SystemCfg, (byte)0x00), confDatas));
+                setDataList.Add(new LanderexSetData(new LanderexTagsId(TagsId.OEM.Belvovia.SystemCfg, LanderexDefines.IfIndexSystem), confDatas));
             }
             #endregion
 
@@ -1114,7 +1114,7 @@ namespace VelteLor.Dialogs
             // settings are absent from the request.
             if (set_mode.Count > 0)
             {
-                setDataList.Add(new LanderexSetData(new LanderexTagsId(TagsId.IF.HAL.Config, (byte)0x20), set_mode));
+                setDataList.Add(new LanderexSetData(new LanderexTagsId(TagsId.IF.HAL.Config, LanderexDefines.IfIndexHAL), set_mode));
             }
 
             #endregion
@@ -1161,7 +1161,7 @@ namespace VelteLor.Dialogs
 
             if (set_security.Count > 0)
             {
-                setDataList.Add(new LanderexSetData(new LanderexTagsId(TagsId.IF.VAP.Config, (byte)0x30), set_security));
+                setDataList.Add(new LanderexSetData(new LanderexTagsId(TagsId.IF.VAP.Config, LanderexDefines.IfIndexVAP), set_security));
             }
             #endregion
 
@@ -1173,7 +1173,7 @@ namespace VelteLor.Dialogs
                 LanderexConfigData[] set_stealth = new LanderexConfigData[1];
                 set_stealth[0] = Set_Settings.Get_ConfData_Stealth(Get_Stealth());
 
-                setDataList.Add(new LanderexSetData(new LanderexTagsId(TagsId.IF.VAP.SecurityCfg, (byte)0x30), set_stealth));
+                setDataList.Add(new LanderexSetData(new LanderexTagsId(TagsId.IF.VAP.SecurityCfg, LanderexDefines.IfIndexVAP), set_stealth));
             }
             #endregion
 
@@ -1218,7 +1218,7 @@ namespace VelteLor.Dialogs
 
             if (set_wds.Count > 0)
             {
-                setDataList.Add(new LanderexSetData(new LanderexTagsId(TagsId.OEM.Belvovia.WirelessCfg, (byte)0x20), set_wds));
+                setDataList.Add(new LanderexSetData(new LanderexTagsId(TagsId.OEM.Belvovia.WirelessCfg, LanderexDefines.IfIndexHAL), set_wds));
             }
             #endregion
 
