@@ -113,7 +113,7 @@ namespace VelteLor.Tests
         private void Reload(MainForm form)
         {
             app.Click(form, "Submenu_Reload");
-            app.WaitClosed(app.WaitForm<Dialog_SearchNode>());
+            app.WaitSearchDone(app.WaitForm<Dialog_SearchNode>());
         }
 
         /// <summary>Selects tree nodes by host name with the mouse, Ctrl held for more than one.</summary>
@@ -695,7 +695,7 @@ namespace VelteLor.Tests
                 Dialog_SearchNode search = app.Call(() => Application.OpenForms.OfType<Dialog_SearchNode>().FirstOrDefault());
                 if (search != null)
                 {
-                    app.WaitClosed(search);
+                    app.WaitSearchDone(search);
                     return true;
                 }
                 Thread.Sleep(50);

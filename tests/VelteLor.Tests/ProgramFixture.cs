@@ -155,6 +155,12 @@ namespace VelteLor.Tests
 
         public void WaitClosed(Form form, int seconds = 60) => WaitUntil(() => form.IsDisposed || !form.Visible, seconds);
 
+        /// <summary>
+        /// Waits until the main window has taken a search's result: it disposes the search dialog
+        /// only after that, while the hidden dialog may still be pumping the window's messages.
+        /// </summary>
+        public void WaitSearchDone(Form search) => WaitUntil(() => search.IsDisposed);
+
         public List<NodeInfo> Nodes => (List<NodeInfo>)Get(Main, "_nodeInfoList");
 
         public NodeInfo Node(string hostName) => Call(() => Nodes.First(n => n.HostName == hostName));
@@ -164,7 +170,7 @@ namespace VelteLor.Tests
         {
             Click(Main, "Submenu_Reload");
             Form search = WaitForm<Dialogs.Dialog_SearchNode>();
-            WaitClosed(search);
+            WaitSearchDone(search);
         }
 
         /// <summary>Shows the list view and selects exactly the rows of the given host names.</summary>
