@@ -443,8 +443,9 @@ namespace Garlatix.Landerex
                     // アドレスコピー
                     System.Net.NetworkInformation.PhysicalAddress adr = adapter.GetPhysicalAddress(); // インターフェースの物理アドレスを取得
                     // Adapters without a 6-byte hardware address (loopback, tunnels) are passed over.
-                    if (adr.GetAddressBytes().Length != addr.Length) continue;
-                    adr.GetAddressBytes().CopyTo(addr, 0);
+                    byte[] adrBytes = adr.GetAddressBytes();
+                    if (adrBytes.Length != addr.Length) continue;
+                    adrBytes.CopyTo(addr, 0);
                     break;
                 }
             }
