@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 using System.Windows.Forms;
 using Garlatix.Landerex;
 using static Garlatix.Landerex.LanderexDefines;
