@@ -1141,7 +1141,10 @@ namespace Garlatix.Landerex
                 form.LanderexReceived -= new LanderexReceiveEventHandler(socket.OnReceived);
                 form.LanderexEvent -= new LanderexLibraryEventHandler(socket.OnNotificated);
                 this._socketMap.Remove(socket);
-                form.Dispose();
+                // The window is disposed on the thread that created it, also when a command's
+                // completion closes the socket from a worker thread.
+                if (form.InvokeRequired) form.BeginInvoke(new Action(form.Dispose));
+                else form.Dispose();
             }
             return ret;
         }
