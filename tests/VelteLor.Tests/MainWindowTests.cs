@@ -534,7 +534,8 @@ namespace VelteLor.Tests
                     Assert.True(Control<Button>("Button_Apply").Enabled);
                 });
                 app.Click(d, "Button_OK");
-                app.WaitClosed(d);
+                // The window reads the options again after the dialog returns, then disposes it.
+                app.WaitUntil(() => d.IsDisposed);
 
                 AppSettings saved = RegistryManager.Load_AppSettings();
                 Assert.False(saved.UseBroadcast);
