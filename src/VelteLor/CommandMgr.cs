@@ -127,10 +127,11 @@ namespace VelteLor
                     while (true)
                     {
                         // A Failed status is taken as a wrong password, so the user is asked again
-                        // for every failure with no retry limit.
+                        // for every failure with no retry limit. The messages are shown on the UI
+                        // thread, as the password dialog is; this worker waits until they close.
                         if (authComm.Status == Process_Status.Failed)
                         {
-                            MessageBox.Show(Properties.Resources.Msg_Password_Invalid, "AP-415AN Setup Tool", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                            _parent.Invoke(new Action(() => MessageBox.Show(Properties.Resources.Msg_Password_Invalid, "AP-415AN Setup Tool", MessageBoxButtons.OK, MessageBoxIcon.Error)));
                             if (Get_NewPassword(node, ref pass))
                             {
                                 restart = true;
@@ -152,7 +153,7 @@ namespace VelteLor
                             // batch of nodes is not interrupted by a message box for each one.
                             if (_ignoreFail_Auth == false)
                             {
-                                MessageBox.Show(Properties.Resources.Msg_Password_Timeout, "AP-415AN Setup Tool", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                                _parent.Invoke(new Action(() => MessageBox.Show(Properties.Resources.Msg_Password_Timeout, "AP-415AN Setup Tool", MessageBoxButtons.OK, MessageBoxIcon.Error)));
                             }
                             node.Status = NodeStatus.Timeout;
                             break;

@@ -20,7 +20,7 @@ namespace VelteLor.Tests
         public static Form WaitOpenForm(this ProgramFixture app, string typeName, int seconds = 30) =>
             app.WaitFor(() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == typeName && f.Visible), seconds);
 
-        /// <summary>Waits for a message box (Mono's MessageBoxForm, possibly on a worker thread).</summary>
+        /// <summary>Waits for a message box (Mono's MessageBoxForm).</summary>
         public static Form WaitMessageBox(this ProgramFixture app, int seconds = 30) => app.WaitOpenForm("MessageBoxForm", seconds);
 
         public static string MessageText(Form box) =>
