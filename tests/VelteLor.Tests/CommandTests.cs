@@ -174,7 +174,7 @@ namespace VelteLor.Tests
                 Steps.Press(restart, "Button_Close");
                 app.WaitClosed(restart);
                 var search = app.WaitForm<Dialog_SearchNode>(10);
-                app.WaitSearchDone(search);
+                app.WaitDisposed(search);
             }
             finally { app.WriteSettings(s => s.AutoReload = false); }
         }
@@ -198,7 +198,7 @@ namespace VelteLor.Tests
                 var question = app.WaitForm<Dialog_ReloadCheck>(10);
                 Steps.Press(question, "Button_Yes");
                 app.WaitClosed(question);
-                app.WaitSearchDone(app.WaitForm<Dialog_SearchNode>(10));
+                app.WaitDisposed(app.WaitForm<Dialog_SearchNode>(10));
             }
             finally { app.WriteSettings(s => s.ReloadConfirm = false); }
         }

@@ -113,7 +113,7 @@ namespace VelteLor.Tests
         private void Reload(MainForm form)
         {
             app.Click(form, "Submenu_Reload");
-            app.WaitSearchDone(app.WaitForm<Dialog_SearchNode>());
+            app.WaitDisposed(app.WaitForm<Dialog_SearchNode>());
         }
 
         /// <summary>Selects tree nodes by host name with the mouse, Ctrl held for more than one.</summary>
@@ -534,8 +534,8 @@ namespace VelteLor.Tests
                     Assert.True(Control<Button>("Button_Apply").Enabled);
                 });
                 app.Click(d, "Button_OK");
-                // The window reads the options again after the dialog returns, then disposes it.
-                app.WaitUntil(() => d.IsDisposed);
+                // The window reads the options again after the dialog returns.
+                app.WaitDisposed(d);
 
                 AppSettings saved = RegistryManager.Load_AppSettings();
                 Assert.False(saved.UseBroadcast);
@@ -696,7 +696,7 @@ namespace VelteLor.Tests
                 Dialog_SearchNode search = app.Call(() => Application.OpenForms.OfType<Dialog_SearchNode>().FirstOrDefault());
                 if (search != null)
                 {
-                    app.WaitSearchDone(search);
+                    app.WaitDisposed(search);
                     return true;
                 }
                 Thread.Sleep(50);

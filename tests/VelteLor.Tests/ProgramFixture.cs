@@ -156,10 +156,10 @@ namespace VelteLor.Tests
         public void WaitClosed(Form form, int seconds = 60) => WaitUntil(() => form.IsDisposed || !form.Visible, seconds);
 
         /// <summary>
-        /// Waits until the main window has taken a search's result: it disposes the search dialog
-        /// only after that, while the hidden dialog may still be pumping the window's messages.
+        /// Waits until the main window has taken a dialog's result, such as a search's: it disposes
+        /// the dialog only after that, while the hidden dialog may still be pumping its messages.
         /// </summary>
-        public void WaitSearchDone(Form search) => WaitUntil(() => search.IsDisposed);
+        public void WaitDisposed(Form dialog) => WaitUntil(() => dialog.IsDisposed);
 
         public List<NodeInfo> Nodes => (List<NodeInfo>)Get(Main, "_nodeInfoList");
 
@@ -170,7 +170,7 @@ namespace VelteLor.Tests
         {
             Click(Main, "Submenu_Reload");
             Form search = WaitForm<Dialogs.Dialog_SearchNode>();
-            WaitSearchDone(search);
+            WaitDisposed(search);
         }
 
         /// <summary>Shows the list view and selects exactly the rows of the given host names.</summary>
