@@ -57,8 +57,7 @@ namespace VelteLor
             {
                 _status = Process_Status.Running;
                 Console.WriteLine("Get_Settings Start");
-                LanderexDefines.TimeSet initTime;
-                initTime = new LanderexDefines.TimeSet();
+                LanderexDefines.TimeSet initTime = new LanderexDefines.TimeSet();
                 LanderexDefines.TimeSet interval = new LanderexDefines.TimeSet();
 
                 _wrapper.GetCommand(_socket, _targetNode.IPAddr.Address, 0, initTime, interval, _request, CommandOption.EncryptRes);
